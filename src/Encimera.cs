@@ -1,0 +1,18 @@
+using System;
+
+using UnityEngine;
+using SimuldivCommon;
+using SimuldivGUI;
+using SimuldivUsuarios;
+
+[AddComponentMenu("")]
+public class Encimera: Mobiliario
+{
+    public Color color;
+    public GameObject elementoColor;
+
+    public override String getNombre()
+    {
+        return "Encimera";
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+using UnityEngine;
+using SimuldivCommon;
+using SimuldivGUI;
+using SimuldivUsuarios;
+
+[AddComponentMenu("")]
+public class Estante: Mobiliario
+{
+
+    public override String getNombre()
+    {
+        return "Estante";
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Pairs an integer id with an untyped payload the receiver must cast.
+/// </summary>
+public class LTEvent
+{
+	public int id;
+	public object data;
+	public LTEvent(int id, object data)
+	{
+		this.id = id;
+		this.data = data;
+	}
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[AddComponentMenu("")]
+public class PuntoInicio : MonoBehaviour {
+
+    public int idUsuario;
+    public int idPerfil;
+}
