@@ -1,7 +1,7 @@
 using System;
 
 using UnityEngine;
-using SimuldivUsuarios;
+using static SimuldivUsuarios;
 using SimuldivCommon;
 using SimuldivGUI;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using SimuldivCommon;
 using SimuldivGUI;
-using SimuldivUsuarios;
+using static SimuldivUsuarios;
 
 [AddComponentMenu("")]
 public class AlfombraSalon: AlfombraDormitorio

@@ -449,7 +449,7 @@ public class Ascensor : Entidad, EntidadAccionable {
                             SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
                             // The visual intercom matters only for users without limits or with
                             // reduced hearing.
-                            if(perfil == SimuldivUsuarios.PERFILES.SinReducciones || perfil == SimuldivUsuarios.PERFILES.AudicionReducida)
+                            if(perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.AudicionReducida)
                             {
                                 if (intercomunicadorVisual)
                                 {
@@ -520,7 +520,7 @@ public class Ascensor : Entidad, EntidadAccionable {
         SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
         // Cabin sounds are shown only for users without limits or with reduced vision. Other
         // profiles see no panel.
-        if (perfil == SimuldivUsuarios.PERFILES.SinReducciones || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
+        if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
         {
             GUIBuilder.beginPanel();
             showPanelSonidos = GUIBuilder.createAccesFoldOutPanel(showPanelSonidos, "Sonidos", checkSonidosCabina(), windowSize.width);
@@ -630,7 +630,7 @@ public class Ascensor : Entidad, EntidadAccionable {
             //sonido del indicador de planta
             SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
             // The floor sound is required only for users without limits or with reduced vision.
-            if (perfil == SimuldivUsuarios.PERFILES.SinReducciones || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
+            if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
             {
                 if (sonidoPlanta)
                 {
@@ -683,7 +683,7 @@ public class Ascensor : Entidad, EntidadAccionable {
                 if (botones != null && botones.Length > 0)
                 {
                     SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-                    if (perfil == SimuldivUsuarios.PERFILES.SinReducciones || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
+                    if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
                     {
                         foreach (Boton b in botones)
                         {
@@ -756,7 +756,7 @@ public class Ascensor : Entidad, EntidadAccionable {
     {
         SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
         // Other profiles always pass, whatever clips are set.
-        if (perfil == SimuldivUsuarios.PERFILES.SinReducciones || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
+        if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
         {
             if (!abriendo)
             {
@@ -816,7 +816,7 @@ public class Ascensor : Entidad, EntidadAccionable {
 
         // The sound is checked only after the size and height pass.
         SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-        if (perfil == SimuldivUsuarios.PERFILES.SinReducciones || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
+        if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
         {
             if (!sonidoPlanta)
             {
@@ -848,7 +848,7 @@ public class Ascensor : Entidad, EntidadAccionable {
             if (botones != null && botones.Length > 0)
             {
                 SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-                if (perfil == SimuldivUsuarios.PERFILES.SinReducciones || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
+                if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
                 {
                     foreach (Boton b in botones)
                     {
@@ -980,7 +980,7 @@ public class Ascensor : Entidad, EntidadAccionable {
                     SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
                     // For these profiles a non-visual intercom fails even when the rules do not
                     // require an intercom.
-                    if (perfil == SimuldivUsuarios.PERFILES.SinReducciones || perfil == SimuldivUsuarios.PERFILES.AudicionReducida)
+                    if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.AudicionReducida)
                     {
                         if (!intercomunicadorVisual)
                         {
@@ -1097,7 +1097,7 @@ public class Boton : Mecanismo, EntidadAccionable {
         // The braille message appears only for users without limits or with reduced vision, but
         // the returned value is always true.
         SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-        if (perfil == SimuldivUsuarios.PERFILES.SinReducciones || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
+        if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
         {
             if (!braille)
             {

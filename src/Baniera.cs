@@ -50,7 +50,7 @@ public class Baniera : Entidad
 		SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario ();
 		// The transfer seat is only checked for these two profiles; other profiles never see the
 		// seat message.
-		if (perfil == SimuldivUsuarios.PERFILES.Discapacidad ||
+		if (perfil == SimuldivUsuarios.PERFILES.Universal ||
 			perfil == SimuldivUsuarios.PERFILES.MovilidadReducida) {
 
 			if (silla == null) {
@@ -94,7 +94,7 @@ public class Baniera : Entidad
 		}
 		
 		SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario ();
-		if (perfil == SimuldivUsuarios.PERFILES.Discapacidad ||
+		if (perfil == SimuldivUsuarios.PERFILES.Universal ||
 			perfil == SimuldivUsuarios.PERFILES.MovilidadReducida) {
 
 			if (silla == null) {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using SimuldivCommon;
 using SimuldivGUI;
-using SimuldivUsuarios;
+using static SimuldivUsuarios;
 
 [AddComponentMenu("")]
 [ExecuteInEditMode]

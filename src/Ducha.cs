@@ -163,7 +163,7 @@ public class Ducha : Entidad
 		SimuldivUsuarios.PERFILES perfilUsuario = SimuldivPrefs.getPerfilUsuario();
 		// The seat is only required for these two profiles; for other profiles a missing seat
 		// shows nothing and does not fail.
-		if(perfilUsuario == SimuldivUsuarios.PERFILES.Personalizado || perfilUsuario == SimuldivUsuarios.PERFILES.MovilidadReducida) {
+		if(perfilUsuario == SimuldivUsuarios.PERFILES.Universal || perfilUsuario == SimuldivUsuarios.PERFILES.MovilidadReducida) {
 			if(asiento == null) {
 				// Mensaje de aviso
 				GUIBuilder.createNoPassLabel("La Ducha no cuenta con un asiento", ventanaSize.width);
@@ -274,7 +274,7 @@ public class Ducha : Entidad
 		
 		// Comprueba la accesibilidad del asiento
 		SimuldivUsuarios.PERFILES perfilUsuario = SimuldivPrefs.getPerfilUsuario();
-		if(perfilUsuario == SimuldivUsuarios.PERFILES.Personalizado || perfilUsuario == SimuldivUsuarios.PERFILES.MovilidadReducida) {
+		if(perfilUsuario == SimuldivUsuarios.PERFILES.Universal || perfilUsuario == SimuldivUsuarios.PERFILES.MovilidadReducida) {
 			if(asiento == null) {
 				return Entidad.ACCESIBILIDAD.Nula;
 			}

@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using SimuldivCommon;
 using SimuldivGUI;
-using SimuldivUsuarios;
+using static SimuldivUsuarios;
 
 [RequireComponent (typeof(AudioSource))]
 [AddComponentMenu("")]
@@ -40,7 +40,7 @@ public class Electrodomestico : Entidad,  EntidadAccionable
         base.dibujaVentanaAccesibilidad(noScroll, ref scroll, ventanaSize);
 
         SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-        if (perfil == PERFILES.Normal || perfil == PERFILES.VisionReducida)
+        if (perfil == PERFILES.Universal || perfil == PERFILES.VisionReducida)
         {
             // Both clips are required. A single missing clip makes the appliance fail.
             if(sonidoApagado == null || sonidoEncendido == null)
@@ -65,7 +65,7 @@ public class Electrodomestico : Entidad,  EntidadAccionable
 
         SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
         
-        if (perfil == PERFILES.Normal || perfil == PERFILES.VisionReducida)
+        if (perfil == PERFILES.Universal || perfil == PERFILES.VisionReducida)
         {
             if (sonidoApagado == null || sonidoEncendido == null)
             {

@@ -23,7 +23,7 @@ public class Enchufe: Mecanismo {
 
 		SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
 		// With any other profile the protection message is left out of the window.
-		if (perfil == SimuldivUsuarios.PERFILES.Ninguno || perfil == SimuldivUsuarios.PERFILES.Ninios){
+		if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.Ninios){
 			if (!proteccion){
 				GUIBuilder.createNoPassLabel("Es conveniente que el enchufe cuente con protección para niños", ventanaSize.width);
 			}
@@ -41,7 +41,7 @@ public class Enchufe: Mecanismo {
 		SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
 		// This condition must match the one in the window, so the overall result agrees with the
 		// labels shown.
-		if (perfil == SimuldivUsuarios.PERFILES.Ninguno || perfil == SimuldivUsuarios.PERFILES.Ninios){
+		if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.Ninios){
 			if (!proteccion){
 				return ACCESIBILIDAD.Nula;
 			}

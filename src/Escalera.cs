@@ -110,7 +110,7 @@ public class Escalera: Entidad {
 			SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
 			// Contrast strips and anti-slip bands are only required for the Ninguno and
 			// VisionReducida profiles.
-			if (perfil == SimuldivUsuarios.PERFILES.Ninguno || perfil == SimuldivUsuarios.PERFILES.VisionReducida){
+			if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.VisionReducida){
 				if (franjas){
 					GUIBuilder.createPassLabel("La escalera cuenta con franjas de señalización de textura y color " +
 				                          "contrastado antes del primer escalón y después del último.", 
@@ -238,7 +238,7 @@ public class Escalera: Entidad {
 			}
 
 			SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-			if (perfil == SimuldivUsuarios.PERFILES.Ninguno || perfil == SimuldivUsuarios.PERFILES.VisionReducida){
+			if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.VisionReducida){
 				if (!franjas){
 					return ACCESIBILIDAD.Nula;
 				}

@@ -74,7 +74,7 @@ public class Espejo : Entidad
 		// and only for these two profiles. A positive angle skips the check.
 		if(angulo <= 0) {
 			SimuldivUsuarios.PERFILES perfilUsuario = SimuldivPrefs.getPerfilUsuario();
-			if(perfilUsuario == SimuldivUsuarios.PERFILES.Personalizado || perfilUsuario == SimuldivUsuarios.PERFILES.MovilidadReducida) {
+			if(perfilUsuario == SimuldivUsuarios.PERFILES.Universal || perfilUsuario == SimuldivUsuarios.PERFILES.MovilidadReducida) {
 				float alturaBordeInferior = EntidadUtil.calcularAlturaObjeto(gameObject, typeof(Suelo), EntidadUtil.ALTURA_OBJETO.Inferior);
 				GUIBuilder.createAccesField("Altura del borde inferior:", alturaBordeInferior,
 					                        alturaBordeInferior <= xml.alturaMaxBordeInferior, ventanaSize.width);
@@ -123,7 +123,7 @@ public class Espejo : Entidad
 		// Altura
 		if(angulo <= 0) {
 			SimuldivUsuarios.PERFILES perfilUsuario = SimuldivPrefs.getPerfilUsuario();
-			if(perfilUsuario == SimuldivUsuarios.PERFILES.Personalizado || perfilUsuario == SimuldivUsuarios.PERFILES.MovilidadReducida) {
+			if(perfilUsuario == SimuldivUsuarios.PERFILES.Universal || perfilUsuario == SimuldivUsuarios.PERFILES.MovilidadReducida) {
 				float alturaBordeInferior = EntidadUtil.calcularAlturaObjeto(gameObject, typeof(Suelo), EntidadUtil.ALTURA_OBJETO.Inferior);
 				// A lower edge exactly at the maximum height still passes.
 				if (alturaBordeInferior > xml.alturaMaxBordeInferior) {

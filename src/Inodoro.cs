@@ -164,7 +164,7 @@ public class Inodoro : Entidad
         }
         
         SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-        if (perfil == SimuldivUsuarios.PERFILES.Generico || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
+        if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
         {
             // Cisterna
             GUIBuilder.beginPanel();
@@ -345,7 +345,7 @@ public class Inodoro : Entidad
     private bool checkBarrasAyuda()
     {
         SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-        if (perfil == SimuldivUsuarios.PERFILES.Generico || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
+        if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
         {
             if (barraAyudaIzquierda == null || barraAyudaDerecha == null)
             {
@@ -398,7 +398,7 @@ public class Inodoro : Entidad
     private bool checkCisterna()
     {
         SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-        if (perfil == SimuldivUsuarios.PERFILES.Generico || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
+        if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
         {
             if (cisterna == null)
             {
@@ -421,7 +421,7 @@ public class Inodoro : Entidad
     private bool checkEspacioLibre()
     {
         SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-        if (perfil == SimuldivUsuarios.PERFILES.Generico || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
+        if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
         {
             if (espacioLibreDerecho == null && espacioLibreIzquierdo == null)
             {

@@ -48,7 +48,7 @@ public class Lavabo : Entidad
     override public bool tieneVentanaAccesibilidad()
     {
         SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-        if (perfil == SimuldivUsuarios.PERFILES.Generico || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
+        if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
         {
             return true;
         }
@@ -64,7 +64,7 @@ public class Lavabo : Entidad
         scroll = GUIBuilder.BeginScrollView(scroll);
 
         SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-        if (perfil == SimuldivUsuarios.PERFILES.Generico || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
+        if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
         {
             if (noPie)
             {
@@ -120,7 +120,7 @@ public class Lavabo : Entidad
     {
         base.checkAccesibilidad();
         SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-        if (perfil == SimuldivUsuarios.PERFILES.Generico || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
+        if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
         {
             if (!noPie)
             {

@@ -106,7 +106,7 @@ public class Rampa : Entidad
             }
 
             SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-            if (perfil == SimuldivUsuarios.PERFILES.UsuarioGeneral || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
+            if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
             {
                 if (franjas)
                 {
@@ -214,7 +214,7 @@ public class Rampa : Entidad
             }
 
             SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-            if (perfil == SimuldivUsuarios.PERFILES.UsuarioGeneral || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
+            if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.VisionReducida)
             {
                 if (!franjas)
                 {

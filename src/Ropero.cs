@@ -4,7 +4,7 @@ using System;
 using UnityEngine;
 using SimuldivCommon;
 using SimuldivGUI;
-using SimuldivUsuarios;
+using static SimuldivUsuarios;
 
 [AddComponentMenu("")]
 public class Ropero : Comoda

@@ -110,7 +110,7 @@ public class Urinario : Entidad
 
             // Barras de Apoyo
             SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-            if (perfil == SimuldivUsuarios.PERFILES.Generico || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
+            if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
             {
                 // The bars panel is shown only if at least one bar exists; having no bars is never
                 // reported as a failure.
@@ -204,7 +204,7 @@ public class Urinario : Entidad
     private bool checkBarras()
     {
         SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-        if (perfil == SimuldivUsuarios.PERFILES.Generico || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
+        if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.MovilidadReducida)
         {
             // A missing bar passes checkBarra, so missing bars never fail this check.
             return checkBarra(barraIzquierda) && checkBarra(barraDerecha);

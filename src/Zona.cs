@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 
 using SimuldivCommon;
-using SimuldivUsuarios;
+using static SimuldivUsuarios;
 
 [ExecuteInEditMode]
 [AddComponentMenu("")]
