@@ -58,9 +58,7 @@ public class Escalera: Entidad {
 			
 			Vector3 meshSize = MeshUtil.getMeshSize(mesh.gameObject);
 			
-			// Only the height is scaled here. Width and depth from getMeshSize are used as
-			// returned.
-			float alturaMaxima = escProp.altura * scale.y;
+			float alturaMaxima = escProp.altura;
 			float anchuraMaxima = meshSize.x;
 			float profundidadMaxima = meshSize.z;			
 						
@@ -201,7 +199,7 @@ public class Escalera: Entidad {
 			EscaleraUtil.EscaleraProperties escProp = EscaleraUtil.getProperties(mshFilter.sharedMesh, scale);			
 			Vector3 meshSize = MeshUtil.getMeshSize(mesh.gameObject);
 			
-			float alturaMaxima = escProp.altura * scale.y;
+			float alturaMaxima = escProp.altura;
 			float anchuraMaxima = meshSize.x;
 			float profundidadMaxima = meshSize.z;
 

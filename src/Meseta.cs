@@ -116,7 +116,7 @@ public class Meseta: Entidad {
 		if (mshFltr != null){
 			// Sizes here come from the shared mesh bounds times the accumulated scale. Abs keeps
 			// them positive when the scale is mirrored.
-			Vector3 scaleWorld = TransformUtil.accumulateScale(this.transform);
+			Vector3 scaleWorld = TransformUtil.accumulateScale(msr.transform);
 			float anchuraMaxima = Mathf.Abs(mshFltr.sharedMesh.bounds.size.x * scaleWorld.x);
 			float profundidadMaxima = Mathf.Abs(mshFltr.sharedMesh.bounds.size.z * scaleWorld.z);
 
