@@ -14,6 +14,10 @@ public static class Escena
 		PlayerPrefs.filePath = Path.GetTempFileName();
 		Engine.Reset();
 		ControlsManager.setUserControlEnabled(true);
+		SimuldivPrefs.setPerfilUsuario(0);
+		SimuldivPrefs.setResaltarEntidades(false);
+		SimuldivPrefs.setOcultarZonas(false);
+		SimuldivPrefs.setOcultarEntidadesFicticias(false);
 	}
 
 	// A cube of the given size centred at the given world point, under the given parent.
