@@ -114,12 +114,15 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop, playOnAwake = true;
 		public float pitch = 1f, volume = 1f;
-		public bool isPlaying { get; private set; }
+		private bool sonando;
+		private float inicio;
+		// A clip that does not loop ends after its length, as in Unity.
+		public bool isPlaying { get { return sonando && clip != null && (loop || Time.time < inicio + clip.length); } }
 		// The clips played with PlayOneShot, for the host to read.
 		public readonly List<AudioClip> oneShots = new List<AudioClip>();
 
-		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { sonando = clip != null; inicio = Time.time; }
+		public void Stop() { sonando = false; }
 		public void PlayOneShot(AudioClip c, float volumeScale = 1f) { oneShots.Add(c); }
 	}
 

@@ -59,7 +59,18 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
+		// As Unity: the world scale along this transform's own axes, so a child turned under a
+		// non-uniformly scaled parent takes the parent's scale on the axis it lies along.
+		public Vector3 lossyScale
+		{
+			get
+			{
+				if (_parent == null) return localScale;
+				Vector3 o = TransformPoint(Vector3.zero);
+				return new Vector3(Vector3.Dot(right, TransformPoint(Vector3.right) - o), Vector3.Dot(up, TransformPoint(Vector3.up) - o),
+					Vector3.Dot(forward, TransformPoint(Vector3.forward) - o));
+			}
+		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
