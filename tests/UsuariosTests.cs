@@ -333,4 +333,67 @@ public class UsuariosTests
 		Assert.Equal(0.494f, s.getAncho(), 3);
 		Assert.EndsWith("0.494 (0.45..0.8)", Slider("Ancho:"));
 	}
+
+	[Fact]
+	public void ChoqueVibraPorLadoYVelocidadSuenaYDetieneLaPuerta()
+	{
+		Escena.Nueva();
+		SillaRuedas s = Silla();
+		// A door whose leaf lies ahead on the chair's left side.
+		GameObject puerta = new GameObject("Puerta");
+		GameObject hoja = Escena.Caja("Hoja", new Vector3(-0.4f, 1.05f, 0.6f), new Vector3(0.9f, 2.1f, 0.05f), puerta.transform);
+		Escena.Caja("Manilla", new Vector3(-0.75f, 1f, 0.55f), new Vector3(0.1f, 0.03f, 0.03f), hoja.transform);
+		Ficticia frontal = Escena.Caja("Espacio Libre Frontal", new Vector3(0, 0.76f, -5f), Vector3.one, puerta.transform).AddComponent<Ficticia>();
+		Ficticia trasero = Escena.Caja("Espacio Libre Trasero", new Vector3(0, 0.76f, 5f), Vector3.one, puerta.transform).AddComponent<Ficticia>();
+		frontal.collider.isTrigger = trasero.collider.isTrigger = true;
+		Puerta p = puerta.AddComponent<Puerta>();
+		p.hoja = hoja;
+		p.manilla = hoja.transform.Find("Manilla").gameObject;
+		p.noEsPomo = true;
+		p.espacioLibreFrontal = frontal;
+		p.espacioLibreTrasero = trasero;
+		GamePad.SetVibration(PlayerIndex.One, 0, 0);
+
+		s.rigidbody.velocity = new Vector3(0, 0, 0.5f);
+		Engine.RunFrames(10);
+		Assert.Equal(new[] { 0.25f, 0.125f }, GamePad.GetVibration(PlayerIndex.One));
+		Assert.Contains(s.hitSound, s.audio.oneShots);
+		s.rigidbody.velocity = Vector3.zero;
+		p.ejecutarAccion();
+		Engine.RunSeconds(0.5f);
+		Assert.Equal(new[] { 0f, 0f }, GamePad.GetVibration(PlayerIndex.One));
+		Assert.Equal(0f, hoja.transform.eulerAngles.y, 3);
+		// Once the chair backs away the door goes on opening.
+		s.rigidbody.velocity = new Vector3(0, 0, -1f);
+		Engine.RunFrames(5);
+		Assert.Equal(4f, hoja.transform.eulerAngles.y, 3);
+	}
+
+	[Fact]
+	public void PuntoDeInicioYCamaraEnPrimeraPersona()
+	{
+		Escena.Nueva();
+		SillaRuedas s = Silla();
+		Engine.RunFrames(1);
+		s.setPuntoInicio(new Vector3(2, 0, 3), Quaternion.Euler(0, 90, 0));
+		Assert.Equal(new Vector3(2, 0, 3), s.transform.position);
+		Assert.Equal(90f, s.transform.eulerAngles.y, 3);
+		s.rigidbody.velocity = new Vector3(1, 0, 0);
+		Engine.RunFrames(10);
+		Assert.NotEqual(new Vector3(2, 0, 3), s.transform.position);
+		s.rigidbody.velocity = Vector3.zero;
+		s.restablecer();
+		Assert.Equal(new Vector3(2, 0, 3), s.transform.position);
+
+		foreach (Usuario u in new Usuario[] { s, Electrica() })
+		{
+			Transform camara = new GameObject("Camara").transform;
+			u.attachFirstPersonCamera(camara);
+			Transform pos = u is SillaRuedas ? ((SillaRuedas)u).posCamera : ((SillaRuedasElectrica)u).posCamera;
+			Assert.Same(u.transform, camara.parent);
+			Assert.True((pos.position - camara.position).magnitude < 1e-4f);
+			u.transform.position += new Vector3(0, 0, 1);
+			Assert.True((pos.position - camara.position).magnitude < 1e-4f);
+		}
+	}
 }
