@@ -42,8 +42,9 @@ public abstract class Entidad : MonoBehaviour {
 	
 	public virtual void Start() {
 
-		// thisTransform is cached only here, so restablecer depends on Start having already run.
-		thisTransform = transform;
+		// thisTransform is cached here unless a subclass set it first (a door's moving leaf), so
+		// restablecer depends on Start having already run.
+		if( thisTransform == null ) thisTransform = transform;
 		originalPosition = thisTransform.position;
 		originalRotation = thisTransform.rotation;
 	

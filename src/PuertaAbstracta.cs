@@ -81,8 +81,6 @@ public abstract class PuertaAbstracta : Entidad, EntidadAccionable {
 	protected abstract void doEjecutandoAccion();
 
 	public override void Start() {
-		base.Start();
-		
 		// Without an assigned leaf the largest mesh of the object is taken as the leaf.
 		if(hoja == null) {
 			MeshRenderer mesh = MeshUtil.getBiggestMesh(gameObject);
@@ -101,6 +99,8 @@ public abstract class PuertaAbstracta : Entidad, EntidadAccionable {
 				thisTransform = hoja.transform;
 			}
 		}
+		// After the moving transform is chosen, so the pose restablecer returns to is the leaf's.
+		base.Start();
 	}
 	
 	public override void cargaNormativa() {
