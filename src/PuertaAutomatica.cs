@@ -44,10 +44,6 @@ public class PuertaAutomatica : PuertaAbstracta {
 
 	public override void Update() {
 		base.Update();
-		
-		// Called again after base.Update, which already calls it, so the motion advances twice per
-		// frame.
-		actualizar();
 
 		if(_cerrar && Time.time - tiempoCierre >= SEGUNDOS_RETARDO_CIERRE) {
 			_cerrar = false;
