@@ -32,7 +32,7 @@ public class PuertaCorredera : PuertaAbstracta {
 			
 			// Travel is a percentage of the leaf width; a 0.9 leaf at 80 travels 0.72.
 			anchoHoja = ((anchoHoja * cantidadApertura) / 100f);
-			hojaOriginalPos = thisTransform.position;
+			hojaOriginalPos = thisTransform.localPosition;
 		}
 	}
 	
@@ -85,13 +85,13 @@ public class PuertaCorredera : PuertaAbstracta {
 		accumTrans += Mathf.Abs(trans.x);
 		if(accumTrans >= anchoHoja) {
 			// Snaps to the exact end position so per-frame steps do not overshoot or drift.
-			Vector3 posAct = thisTransform.position;
+			Vector3 posAct = thisTransform.localPosition;
 			if(abierta) {
 				posAct.x = hojaOriginalPos.x + (anchoHoja * sentido);
 			} else {
 				posAct.x = hojaOriginalPos.x;
 			}
-			thisTransform.position = posAct;
+			thisTransform.localPosition = posAct;
 			ejecutandoAccion = false;
 			accumTrans = 0;
 		}

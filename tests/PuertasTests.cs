@@ -11,7 +11,8 @@ public class PuertasTests
 	}
 
 	// Floor, a 0.90 x 2.10 leaf 1.2 m ahead of a user with the Inspector, and the GUI object.
-	private static T Puerta<T>(out GameObject hoja) where T : PuertaAbstracta
+	// With espacios, the two free spaces of 1.5 m in front of and behind the leaf, as the example has them.
+	private static T Puerta<T>(out GameObject hoja, bool espacios = true) where T : PuertaAbstracta
 	{
 		Escena.Nueva();
 		Escena.Caja("Suelo", new Vector3(0, -0.05f, 0), new Vector3(10, 0.1f, 10)).AddComponent<Suelo>();
@@ -19,6 +20,13 @@ public class PuertasTests
 		hoja = Escena.Caja("Hoja", new Vector3(0, 1.05f, 1.2f), new Vector3(0.9f, 2.1f, 0.05f), puerta.transform);
 		T p = puerta.AddComponent<T>();
 		p.hoja = hoja;
+		if (espacios)
+		{
+			p.espacioLibreFrontal = Escena.Caja("Espacio Libre Frontal", new Vector3(0, 0.76f, 0.4f), Vector3.one * 1.5f, puerta.transform).AddComponent<Ficticia>();
+			p.espacioLibreTrasero = Escena.Caja("Espacio Libre Trasero", new Vector3(0, 0.76f, 2.0f), Vector3.one * 1.5f, puerta.transform).AddComponent<Ficticia>();
+			p.espacioLibreFrontal.collider.isTrigger = p.espacioLibreTrasero.collider.isTrigger = true;
+			p.cargaNormativa();
+		}
 		GameObject usuario = new GameObject("Usuario");
 		usuario.tag = "Player";
 		usuario.transform.position = new Vector3(0, 1f, 0);
@@ -26,6 +34,11 @@ public class PuertasTests
 		Escena.Gui();
 		Engine.RunFrames(20);
 		return p;
+	}
+
+	private static void Cerca(Vector3 esperado, Vector3 real)
+	{
+		Assert.True((esperado - real).magnitude < 0.001f, esperado + " != " + real);
 	}
 
 	private static float Giro(GameObject g)
@@ -72,6 +85,90 @@ public class PuertasTests
 		p.restablecer();
 		Assert.False(p.abierta);
 		Assert.Equal(0f, Giro(hoja), 2);
-		Assert.Equal(new Vector3(0, 1.05f, 1.2f), hoja.transform.position);
+		Cerca(new Vector3(0, 1.05f, 1.2f), hoja.transform.position);
+	}
+
+	[Fact]
+	public void PuertaCorrederaDeslizaLaHojaYValoraElHuecoLibre()
+	{
+		GameObject hoja;
+		PuertaCorredera p = Puerta<PuertaCorredera>(out hoja);
+		p.cantidadApertura = 80;
+		p.Start();
+		cInput.Press("EjecutarAccion");
+		Engine.RunSeconds(1f);
+		Assert.True(p.abierta);
+		Cerca(new Vector3(0.72f, 1.05f, 1.2f), hoja.transform.position);
+		Assert.Equal(Entidad.ACCESIBILIDAD.Total, p.checkAccesibilidad());
+		Assert.DoesNotContain("distancia de apertura", Escena.Panel(p));
+		cInput.Press("EjecutarAccion");
+		Engine.RunSeconds(1f);
+		Assert.False(p.abierta);
+		Cerca(new Vector3(0, 1.05f, 1.2f), hoja.transform.position);
+
+		// Opening the whole width leaves no gap to the frame: Parcial, and the panel says so.
+		p.cantidadApertura = 100;
+		Assert.Equal(Entidad.ACCESIBILIDAD.Parcial, p.checkAccesibilidad());
+		Assert.Contains("Label [semiPass] Se debe dejar una distancia de apertura", Escena.Panel(p));
+	}
+
+	[Fact]
+	public void PuertaAutomaticaSeAbreAlEntrarYSeCierraTresSegundosDespuesDeSalir()
+	{
+		GameObject hoja;
+		PuertaAutomatica p = Puerta<PuertaAutomatica>(out hoja, false);
+		BoxCollider zona = p.GetComponent<BoxCollider>();
+		zona.center = new Vector3(0, 1, 1.2f);
+		zona.size = new Vector3(2, 2, 2);
+		Assert.True(zona.isTrigger);
+
+		cInput.Press("EjecutarAccion");
+		Engine.RunSeconds(1.5f);
+		Assert.False(p.abierta);
+		Assert.Equal(0f, hoja.transform.position.x);
+
+		GameObject alguien = Escena.Caja("Alguien", new Vector3(0, 1, 0.5f), Vector3.one * 0.4f);
+		alguien.AddComponent<Rigidbody>();
+		Engine.RunSeconds(0.3f);
+		Assert.True(p.abierta);
+		// One metre a second, the leaf's width in all.
+		Assert.InRange(hoja.transform.position.x, 0.25f, 0.35f);
+		Engine.RunSeconds(1f);
+		Assert.InRange(hoja.transform.position.x, 0.88f, 0.93f);
+		alguien.transform.position = new Vector3(0, 1, -3);
+		Engine.RunSeconds(2.9f);
+		Assert.True(p.abierta);
+		Engine.RunSeconds(1.5f);
+		Assert.False(p.abierta);
+		Assert.InRange(hoja.transform.position.x, -0.03f, 0.03f);
+	}
+
+	[Fact]
+	public void PuertaAbatibleGiraEnVerticalConMuelle()
+	{
+		Escena.Nueva();
+		PuertaAbatible p = Escena.Caja("Hoja", new Vector3(0, 1.05f, 1.2f), new Vector3(0.9f, 2.1f, 0.05f)).AddComponent<PuertaAbatible>();
+		Engine.RunFrames(1);
+		HingeJoint j = p.GetComponent<HingeJoint>();
+		Assert.Equal(Vector3.up, j.axis);
+		Assert.True(j.useSpring);
+		Assert.Equal(6f, j.spring.spring);
+		Assert.Equal(3f, j.spring.damper);
+	}
+
+	[Fact]
+	public void PuertaCorrederaGiradaAcabaSuRecorridoSobreSuEjeX()
+	{
+		GameObject hoja;
+		PuertaCorredera p = Puerta<PuertaCorredera>(out hoja, false);
+		p.transform.rotation = Quaternion.Euler(0, 90, 0);
+		p.Start();
+		Vector3 cerrada = hoja.transform.position;
+		p.ejecutarAccion();
+		Engine.RunSeconds(1.2f);
+		Cerca(cerrada + hoja.transform.right * 0.9f, hoja.transform.position);
+		p.ejecutarAccion();
+		Engine.RunSeconds(1.2f);
+		Cerca(cerrada, hoja.transform.position);
 	}
 }
