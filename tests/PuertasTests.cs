@@ -171,4 +171,82 @@ public class PuertasTests
 		Engine.RunSeconds(1.2f);
 		Cerca(cerrada, hoja.transform.position);
 	}
+
+	private static void Valora(PuertaAbstracta p, Entidad.ACCESIBILIDAD esperada, string enPanel)
+	{
+		Assert.Equal(esperada, p.checkAccesibilidad());
+		Assert.Contains(enPanel, Escena.Panel(p));
+	}
+
+	[Fact]
+	public void ValoracionYPanelDeLaPuertaSiguenCadaRegla()
+	{
+		GameObject hoja;
+		Puerta p = Puerta<Puerta>(out hoja);
+		p.manilla = Escena.Caja("Manilla", new Vector3(0.35f, 1f, 1.15f), new Vector3(0.1f, 0.03f, 0.03f), hoja.transform);
+		p.noEsPomo = true;
+		Valora(p, Entidad.ACCESIBILIDAD.Total, "Label [pass] Ángulo de Apertura");
+		Assert.Contains("Label [passValue] 98.5 cm", ScreenRecord.Text);
+
+		p.noEsPomo = false;
+		Valora(p, Entidad.ACCESIBILIDAD.Parcial, "Label [semiPass] Las manillas de tipo pomo");
+		p.manilla.transform.position = new Vector3(0.35f, 1.3f, 1.15f);
+		Valora(p, Entidad.ACCESIBILIDAD.Nula, "Label [noPass] Altura Manilla");
+		p.manilla.transform.position = new Vector3(0.35f, 1f, 1.15f);
+		p.noEsPomo = true;
+		p.angulo = -80;
+		Valora(p, Entidad.ACCESIBILIDAD.Nula, "Label [noPass] Ángulo de Apertura");
+		p.angulo = 90;
+
+		// Glazing for reduced vision and hearing, the return for reduced vision and mobility.
+		SimuldivPrefs.setPerfilUsuario((int)SimuldivUsuarios.PERFILES.AudicionReducida);
+		Valora(p, Entidad.ACCESIBILIDAD.Nula, "Label [noPass] La Puerta no cuenta con zonas transparentes");
+		SimuldivPrefs.setPerfilUsuario((int)SimuldivUsuarios.PERFILES.VisionReducida);
+		p.transparente = true;
+		p.retorno = false;
+		Valora(p, Entidad.ACCESIBILIDAD.Parcial, "Label [semiPass] Es recomendable que la Puerta disponga de un mecanismo de retorno");
+		SimuldivPrefs.setPerfilUsuario((int)SimuldivUsuarios.PERFILES.MovilidadReducida);
+		p.transparente = false;
+		Valora(p, Entidad.ACCESIBILIDAD.Parcial, "Label [semiPass] Es recomendable");
+		Assert.DoesNotContain("zonas transparentes", ScreenRecord.Text);
+		SimuldivPrefs.setPerfilUsuario((int)SimuldivUsuarios.PERFILES.Universal);
+
+		// Free spaces: an obstacle in one, or one under the rule's diameter.
+		GameObject caja = Escena.Caja("Caja", new Vector3(0, 0.5f, 2.2f), Vector3.one * 0.4f);
+		Valora(p, Entidad.ACCESIBILIDAD.Nula, "Label [noPass] Espacios Libres");
+		Object.Destroy(caja);
+		Engine.RunFrames(1);
+		Assert.Equal(Entidad.ACCESIBILIDAD.Total, p.checkAccesibilidad());
+		p.espacioLibreFrontal.transform.localScale = Vector3.one * 1.1f;
+		Valora(p, Entidad.ACCESIBILIDAD.Nula, "Label [noPass] Espacio Libre Frontal");
+		p.espacioLibreFrontal.transform.localScale = Vector3.one * 1.5f;
+
+		// The leaf against the rule's width and height.
+		hoja.transform.localScale = new Vector3(0.7f, 2.1f, 0.05f);
+		Valora(p, Entidad.ACCESIBILIDAD.Nula, "Label [noPass] Ancho");
+		hoja.transform.localScale = new Vector3(0.9f, 1.9f, 0.05f);
+		Valora(p, Entidad.ACCESIBILIDAD.Nula, "Label [noPass] Alto\n");
+	}
+
+	[Fact]
+	public void PuertaColocadaEnElEditorCreaSusEspaciosLibres()
+	{
+		GameObject hoja;
+		Puerta p = Puerta<Puerta>(out hoja, false);
+		GameObject prefab = Escena.Caja("Entidad Ficticia", new Vector3(0, -50, 0), Vector3.one);
+		prefab.AddComponent<Ficticia>();
+		prefab.collider.isTrigger = true;
+		Resources.Register("Assets/2.BIBLIOTECA/Entidades/Entidad Ficticia.prefab", prefab);
+		Assert.Equal(Entidad.ACCESIBILIDAD.Nula, p.checkAccesibilidad());
+
+		p.postCreateActions();
+		Assert.Equal("Espacio Libre Frontal", p.espacioLibreFrontal.name);
+		Assert.Equal("Espacio Libre Trasero", p.espacioLibreTrasero.name);
+		Assert.Same(p.transform, p.espacioLibreFrontal.transform.parent);
+		Cerca(Vector3.one * 1.2f, p.espacioLibreTrasero.transform.lossyScale);
+		Cerca(new Vector3(0, 1.05f, 1.2f - 0.612f), p.espacioLibreFrontal.transform.position);
+		Cerca(new Vector3(0, 1.05f, 1.2f + 0.612f), p.espacioLibreTrasero.transform.position);
+		Assert.True(p.espacioLibreFrontal.checkObstaculos);
+		Assert.Equal(Entidad.ACCESIBILIDAD.Total, p.checkAccesibilidad());
+	}
 }
