@@ -36,7 +36,9 @@ public class Enchufe: Mecanismo {
 	}
 
 	public override ACCESIBILIDAD checkAccesibilidad(){
-		base.checkAccesibilidad();
+		if (base.checkAccesibilidad() == ACCESIBILIDAD.Nula){
+			return ACCESIBILIDAD.Nula;
+		}
 		
 		SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
 		// This condition must match the one in the window, so the overall result agrees with the

@@ -15,6 +15,7 @@ public class PuertasTests
 	private static T Puerta<T>(out GameObject hoja, bool espacios = true) where T : PuertaAbstracta
 	{
 		Escena.Nueva();
+		SimuldivPrefs.setPerfilUsuario((int)SimuldivUsuarios.PERFILES.Universal);
 		Escena.Caja("Suelo", new Vector3(0, -0.05f, 0), new Vector3(10, 0.1f, 10)).AddComponent<Suelo>();
 		GameObject puerta = new GameObject("Puerta");
 		hoja = Escena.Caja("Hoja", new Vector3(0, 1.05f, 1.2f), new Vector3(0.9f, 2.1f, 0.05f), puerta.transform);
