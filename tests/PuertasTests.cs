@@ -12,7 +12,7 @@ public class PuertasTests
 
 	// Floor, a 0.90 x 2.10 leaf 1.2 m ahead of a user with the Inspector, and the GUI object.
 	// With espacios, the two free spaces of 1.5 m in front of and behind the leaf, as the example has them.
-	private static T Puerta<T>(out GameObject hoja, bool espacios = true) where T : PuertaAbstracta
+	private static T Puerta<T>(out GameObject hoja, bool espacios = true, System.Action<T> antes = null) where T : PuertaAbstracta
 	{
 		Escena.Nueva();
 		SimuldivPrefs.setPerfilUsuario((int)SimuldivUsuarios.PERFILES.Universal);
@@ -28,6 +28,7 @@ public class PuertasTests
 			p.espacioLibreFrontal.collider.isTrigger = p.espacioLibreTrasero.collider.isTrigger = true;
 			p.cargaNormativa();
 		}
+		if (antes != null) antes(p);
 		GameObject usuario = new GameObject("Usuario");
 		usuario.tag = "Player";
 		usuario.transform.position = new Vector3(0, 1f, 0);
@@ -93,9 +94,7 @@ public class PuertasTests
 	public void PuertaCorrederaDeslizaLaHojaYValoraElHuecoLibre()
 	{
 		GameObject hoja;
-		PuertaCorredera p = Puerta<PuertaCorredera>(out hoja);
-		p.cantidadApertura = 80;
-		p.Start();
+		PuertaCorredera p = Puerta<PuertaCorredera>(out hoja, true, c => c.cantidadApertura = 80);
 		cInput.Press("EjecutarAccion");
 		Engine.RunSeconds(1f);
 		Assert.True(p.abierta);
@@ -163,7 +162,6 @@ public class PuertasTests
 		GameObject hoja;
 		PuertaCorredera p = Puerta<PuertaCorredera>(out hoja, false);
 		p.transform.rotation = Quaternion.Euler(0, 90, 0);
-		p.Start();
 		Vector3 cerrada = hoja.transform.position;
 		p.ejecutarAccion();
 		Engine.RunSeconds(1.2f);
