@@ -47,6 +47,7 @@ public static class ColorUtil
 				foreach (Transform t in objeto.transform)
 				{
 					textureScale = getFirstTextureScale(t.gameObject);
+					if (!textureScale.Equals(new Vector2(1,1))) break;
 				}
 			}
 		}
@@ -130,6 +131,7 @@ public static class ColorUtil
 			foreach (Transform t in objeto.transform) 
 			{
 				retorno = getFirstColorRecur(t.gameObject);
+				if (!retorno.Equals(Color.white)) break;
 			}
 		}
 		return retorno;
@@ -149,6 +151,7 @@ public static class ColorUtil
 			foreach (Transform t in objeto.transform) 
 			{
 				retorno = getFirstTexturaRecur(t.gameObject);
+				if (retorno != null) break;
 			}
 		}
 		return retorno;

@@ -68,8 +68,12 @@ namespace UnityEngine
 		{
 			if (typeof(GameObject).IsAssignableFrom(type))
 				return Scene.objects.Where(g => g.activeInHierarchy).ToArray();
-			return Scene.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components)
+			Component[] hallados = Scene.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components)
 				.Where(c => type.IsInstanceOfType(c)).ToArray();
+			// As Unity, the array is of the type asked for, so (T[]) FindObjectsOfType(typeof(T)) works.
+			Object[] r = (Object[])Array.CreateInstance(type, hallados.Length);
+			Array.Copy(hallados, r, hallados.Length);
+			return r;
 		}
 	}
 
