@@ -223,9 +223,17 @@ public static class GUISimuladorBuilder{
 	 * <param name="tooltip">El texto a mostrar cuando el ratón esté encima del control.</param>
 	 */
 	public static Enum createEnumComboBox(string label, Enum selectedItem, string tooltip){
-		Debug.LogError("GUISimuladorBuilder.createEnumComboBox(...) función no implementada!!");
-		
-		return null;		
+		Array valores = Enum.GetValues(selectedItem.GetType());
+		int indice = Array.IndexOf(valores, selectedItem);
+		if (label != null && label != string.Empty) {
+			GUILayout.Label(new GUIContent(label, tooltip),
+			                skins.editorSkin.customStyles[0], skins.defaultLayoutOptions);
+		}
+		//Cada pulsación pasa al siguiente valor de la enumeración
+		if (GUILayout.Button(selectedItem.ToString(), skins.editorSkin.GetStyle("Button"), skins.defaultLayoutOptions)) {
+			indice = (indice + 1) % valores.Length;
+		}
+		return (Enum) valores.GetValue(indice);
 	}
 	
 	/**
@@ -235,9 +243,15 @@ public static class GUISimuladorBuilder{
 	 * <param name="items">La colección de textos del combobox.</param>
 	 */
 	public static int createStringComboBox(string label, int selectedIndex, string[] items){
-		Debug.LogError("GUISimuladorBuilder.createStringComboBox(...) función no implementada!!");
-		
-		return -1;
+		if (label != null && label != string.Empty) {
+			GUILayout.Label(new GUIContent(label, "Pulse para cambiar la selección del elemento\nen la lista de elementos disponibles"),
+			                skins.editorSkin.customStyles[0], skins.defaultLayoutOptions);
+		}
+		//Cada pulsación pasa al siguiente texto de la lista
+		if (GUILayout.Button(items[selectedIndex], skins.editorSkin.GetStyle("Button"), skins.defaultLayoutOptions)) {
+			selectedIndex = (selectedIndex + 1) % items.Length;
+		}
+		return selectedIndex;
 	}
 	
 	/**
@@ -247,9 +261,16 @@ public static class GUISimuladorBuilder{
 	 * <param name="items">La colección de texturas disponibles para seleccionar.</param>
 	 */	
 	public static int createTextureSelector(string label, int selectedIndex, GUIContent[] items, float width){
-		Debug.LogError("GUISimuladorBuilder.createTextureSelector(...) función no implementada!!");
-		
-		return -1;
+		createLabel(label, "Pulse sobre la textura deseada para seleccionarla", width);
+		int result = selectedIndex;
+		//Una casilla por textura, marcada la seleccionada
+		for (int i = 0; i < items.Length; i++) {
+			if (GUILayout.Toggle(i == selectedIndex, items[i], skins.editorSkin.GetStyle("Toggle"),
+			                     skins.defaultLayoutOptions) && i != selectedIndex) {
+				result = i;
+			}
+		}
+		return result;
 	}
 	
 	/**
@@ -259,9 +280,7 @@ public static class GUISimuladorBuilder{
 	 * <param name="items">La colección de texturas disponibles para seleccionar.</param>
 	 */	
 	public static int createUserSelector(string label, int selectedIndex, GUIContent[] items, float width){
-		Debug.LogError("GUISimuladorBuilder.createUserSelector(...) función no implementada!!");
-		
-		return -1;
+		return createTextureSelector(label, selectedIndex, items, width);
 	}
 	
 	/**
@@ -659,9 +678,12 @@ public static class GUISimuladorBuilder{
 	 * <param name="tooltip">El texto a mostrar cuando el ratón pase por encima del control.</param>
 	 */
 	public static Texture2D createTextureField(string label, Texture2D texture, string tooltip){
-		Debug.LogError("GUISimuladorBuilder.createTextureField(...) función no implementada!!");
-		
-		return null;
+		GUILayout.Label(new GUIContent(label, tooltip),
+			                skins.editorSkin.customStyles[0], skins.defaultLayoutOptions);
+		//Muestra la textura con su nombre; no se puede cambiar desde aquí
+		GUILayout.Label(new GUIContent(texture != null ? texture.name : string.Empty, texture),
+		                skins.editorSkin.customStyles[8], skins.defaultLayoutOptions);
+		return texture;
 	}
 	
 	/**
@@ -681,9 +703,13 @@ public static class GUISimuladorBuilder{
 	 * <param name="tooltip">El texto a mostrar cuando el ratón pase por encima del control.</param>
 	 */
 	public static Color createColorField(string label, Color color, string tooltip){
-		Debug.LogError("GUISimuladorBuilder.createColorField(...) función no implementada!!");
-		
-		return Color.black;
+		GUILayout.Label(new GUIContent(label, tooltip),
+			                skins.editorSkin.customStyles[0], skins.defaultLayoutOptions);
+		//Un slider por componente del color, de 0 a 1
+		return new Color(createFloatSlider("R:", color.r, 0f, 1f),
+		                 createFloatSlider("G:", color.g, 0f, 1f),
+		                 createFloatSlider("B:", color.b, 0f, 1f),
+		                 createFloatSlider("A:", color.a, 0f, 1f));
 	}
 	
 	/**
