@@ -41,18 +41,17 @@ public class Urinario : Entidad
             xml = new UrinarioXML();
             xml.loadXML();
         }
-        
+
+        configuraEspacioLibre();
     }
 
     /// <summary>
-    /// Loads the rules first, because this can run before cargaNormativa has been called.
+    /// Called from cargaNormativa once xml is set.
     /// </summary>
     public void configuraEspacioLibre()
     {
         if (espacioLibre != null)
         {
-            this.cargaNormativa();
-
             espacioLibre.checkAnchoMin = true;
             espacioLibre.anchoMin = xml.espacioLibreAncho;
 
