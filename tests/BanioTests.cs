@@ -245,4 +245,76 @@ public class BanioTests
 		Assert.Equal(Nula, t.checkAccesibilidad());
 		Assert.Contains(Campo("Altura:", "1.3", false), Abrir(t));
 	}
+
+	// Job 8: shower tray 0.90 x 1.30 m, tap at 1.00 m, a 0.90 m door, a seat and a side space.
+	[Fact]
+	public void Ducha_PlatoGrifoPuertaAsientoYEspacio()
+	{
+		Escenario(P.Universal);
+		Ducha d = new GameObject("Ducha").AddComponent<Ducha>();
+		d.plato = Escena.Caja("Plato", new Vector3(0, 0.015f, 0), new Vector3(0.9f, 0.03f, 1.3f), d.transform);
+		d.grifo = Escena.Caja("Grifo", new Vector3(0, 1f, -0.7f), new Vector3(0.1f, 0.05f, 0.05f), d.transform);
+		d.espacioLibre = Libre("Junto", new Vector3(-1f, 0.51f, 0), new Vector3(0.8f, 1f, 0.8f));
+		GameObject pg = new GameObject("Mampara");
+		Escena.Caja("Hoja", new Vector3(4, 1.05f, 0), new Vector3(0.9f, 2.1f, 0.05f), pg.transform);
+		Libre("Delante", new Vector3(4, 0.76f, -0.9f), new Vector3(1.5f, 1.5f, 1.5f), pg.transform);
+		Libre("Detras", new Vector3(4, 0.76f, 0.9f), new Vector3(1.5f, 1.5f, 1.5f), pg.transform);
+		Puerta puerta = pg.AddComponent<Puerta>();
+		puerta.espacioLibreFrontal = pg.transform.Find("Delante").GetComponent<Ficticia>();
+		puerta.espacioLibreTrasero = pg.transform.Find("Detras").GetComponent<Ficticia>();
+		Assert.Equal(Nula, d.checkAccesibilidad());               // no seat, no door
+		Assert.Contains("La Ducha no cuenta con un asiento", Abrir(d));
+		d.asiento = Escena.Caja("Asiento", new Vector3(0.3f, 0.45f, -0.5f), new Vector3(0.4f, 0.05f, 0.4f), d.transform);
+		Assert.Equal(Nula, d.checkAccesibilidad());
+		d.puerta = puerta;
+		Assert.Equal(Total, d.checkAccesibilidad());
+		Assert.Equal(0.8f, d.espacioLibre.anchoMin);
+		string txt = Abrir(d, "Plato", "Grifo", "Puerta", "Espacio Libre");
+		Assert.Contains(Campo("Ancho:", "90", true), txt);
+		Assert.Contains(Campo("Altura:", "1", true), txt);
+		Assert.Contains("Label [title] Puerta", txt);
+		Assert.Contains(Campo("Largo", "80", true), txt);
+
+		d.asistentes = true;                                      // 1.20 x 1.80 m needed
+		Assert.Equal(Nula, d.checkAccesibilidad());
+		Assert.Contains("(Largo mínimo 1.8 m)", Abrir(d));
+		d.asistentes = false;
+		d.grifo.transform.position = new Vector3(0, 1.3f, -0.7f);
+		Assert.Equal(Nula, d.checkAccesibilidad());
+		d.grifo.transform.position = new Vector3(0, 1f, -0.7f);
+		d.espacioLibre.transform.position = new Vector3(0.2f, 0.51f, -0.5f);   // over the seat
+		Assert.Equal(Nula, d.checkAccesibilidad());
+		d.espacioLibre.transform.position = new Vector3(-1f, 0.51f, 0);
+		Object.Destroy(d.asiento);
+		Perfil(P.TallaBaja);
+		Assert.Equal(Total, d.checkAccesibilidad());
+		puerta.hoja.transform.localScale = new Vector3(0.7f, 2.1f, 0.05f);  // the door decides
+		Assert.Equal(Nula, d.checkAccesibilidad());
+	}
+
+	// Job 9: bath 0.48 m high with a non-slip floor and a transfer seat.
+	[Fact]
+	public void Baniera_BordeAntideslizanteYSilla()
+	{
+		Escenario(P.MovilidadReducida);
+		GameObject g = Escena.Caja("Bañera", new Vector3(0, 0.24f, 0), new Vector3(0.7f, 0.48f, 1.6f));
+		Baniera b = g.AddComponent<Baniera>();
+		b.isSueloAntideslizante = true;
+		Assert.Equal(Nula, b.checkAccesibilidad());               // no seat
+		Assert.Contains("La Bañera debe tener una silla de transferencia", Abrir(b));
+		b.silla = Escena.Caja("Silla", new Vector3(0, 0.5f, -0.6f), new Vector3(0.4f, 0.04f, 0.3f));
+		Assert.Equal(Parcial, b.checkAccesibilidad());
+		Assert.Contains("[semiPass] Se recomienda que la silla sea giratoria", Abrir(b));
+		b.isSillaGiratoria = true;
+		Assert.Equal(Total, b.checkAccesibilidad());
+		Assert.Contains(Campo("Altura Borde Superior:", "48", true), Abrir(b));
+		b.isSueloAntideslizante = false;
+		Assert.Equal(Nula, b.checkAccesibilidad());
+		b.isSueloAntideslizante = true;
+		b.silla = null;
+		Perfil(P.VisionReducida);
+		Assert.Equal(Total, b.checkAccesibilidad());
+		g.transform.localScale = new Vector3(0.7f, 0.6f, 1.6f);
+		Assert.Equal(Nula, b.checkAccesibilidad());
+	}
 }
