@@ -241,7 +241,7 @@ public class Ascensor : Entidad, EntidadAccionable {
         yield return new WaitForSeconds(TIEMPO_ACTIVACION);
 
         //averiguo el sentido del movimiento (arriba o abajo)
-        if (MeshUtil.getBottom(cabina).y > MeshUtil.getBottom(gameObject).y)
+        if (MeshUtil.getBottom(cabina).y > MeshUtil.getBottom(gameObject).y + AJUSTE_ALTURA_CABINA)
         {
             sentido = -1;
         }

@@ -108,4 +108,81 @@ public class AscensorTests
 		Escena.Caja("Caja", new Vector3(0, 0.5f, 0.3f), new Vector3(0.3f, 0.3f, 0.3f));
 		Assert.Equal(Nula, a.checkAccesibilidad());               // obstacle in the cabin
 	}
+
+	// Stands the user 0.8 m before the button, facing it, and presses the action key.
+	static void Pulsar(GameObject usuario, Boton b, Vector3 hacia)
+	{
+		usuario.transform.position = b.transform.position - 0.8f * hacia;
+		usuario.transform.rotation = Quaternion.LookRotation(hacia);
+		Engine.RunFrames(15);
+		cInput.Press("EjecutarAccion");
+		Engine.RunFrames(1);
+	}
+
+	static float AlturaCabina(Ascensor a) { return MeshUtil.getBottom(a.cabina).y; }
+
+	// Job 11: calling the cabin at its floor opens and closes the door; calling it from another
+	// floor closes the open door, moves the cabin there and opens that floor's door.
+	[Fact]
+	public void Ascensor_Viaje()
+	{
+		Ascensor[] p = Edificio(P.Universal);
+		GameObject u = new GameObject("Usuario");
+		u.tag = "Player";
+		u.AddComponent<Inspector>();
+		Pulsar(u, p[0].botonesExterior[0], Vector3.forward);
+		Assert.True(p[0].puerta.abierta);
+		Assert.Equal("abriendo", p[0].cabina.GetComponent<AudioSource>().clip.name);
+		Engine.RunSeconds(2);
+		Pulsar(u, p[0].botonesExterior[0], Vector3.forward);
+		Assert.False(p[0].puerta.abierta);
+		Assert.Equal("cerrando", p[0].cabina.GetComponent<AudioSource>().clip.name);
+		Engine.RunSeconds(2);
+		Pulsar(u, p[0].botonesExterior[0], Vector3.forward);
+		Engine.RunSeconds(2);
+
+		Pulsar(u, p[1].botonesExterior[0], Vector3.forward);     // call from the floor above
+		Assert.False(p[0].puerta.abierta);
+		Assert.Equal("cerrando", p[0].cabina.GetComponent<AudioSource>().clip.name);
+		Engine.RunSeconds(1.8f);
+		Assert.Equal(0.06f, AlturaCabina(p[0]), 3);
+		Engine.RunSeconds(0.4f);
+		Assert.Equal("subiendo", p[0].cabina.GetComponent<AudioSource>().clip.name);
+		Engine.RunSeconds(3.5f);
+		Assert.InRange(AlturaCabina(p[0]), 3.04f, 3.08f);
+		Assert.Equal("planta 1", p[1].GetComponent<AudioSource>().clip.name);
+		Assert.True(p[1].GetComponent<AudioSource>().isPlaying);
+		Assert.False(p[1].puerta.abierta);
+		Engine.RunSeconds(2);
+		Assert.True(p[1].puerta.abierta);
+		float y = AlturaCabina(p[0]);
+		Engine.RunSeconds(1);
+		Assert.Equal(y, AlturaCabina(p[0]));                      // stopped
+
+		Pulsar(u, p[0].botonesCabina[0], Vector3.right);          // cabin button for floor 0
+		Assert.False(p[1].puerta.abierta);
+		Engine.RunSeconds(2.2f);
+		Assert.Equal("bajando", p[0].cabina.GetComponent<AudioSource>().clip.name);
+		Engine.RunSeconds(5.5f);
+		Assert.InRange(AlturaCabina(p[0]), 0.04f, 0.08f);
+		Assert.True(p[0].puerta.abierta);
+	}
+
+	// A cabin resting 0.02 m above the floor (short of the 0.04 to 0.08 m window) called there
+	// comes up to the mark and opens the door.
+	[Fact]
+	public void Ascensor_CabinaAlNivelDelSuelo()
+	{
+		Ascensor[] p = Edificio(P.Universal);
+		p[0].cabina.transform.position = new Vector3(0, -0.015f, 0);      // interior 0.02 m above the sill
+		GameObject u = new GameObject("Usuario");
+		u.tag = "Player";
+		u.AddComponent<Inspector>();
+		Pulsar(u, p[0].botonesExterior[0], Vector3.forward);
+		Engine.RunSeconds(2.5f);
+		Assert.Equal("subiendo", p[0].cabina.GetComponent<AudioSource>().clip.name);
+		Engine.RunSeconds(2.5f);
+		Assert.InRange(AlturaCabina(p[0]), 0.04f, 0.08f);
+		Assert.True(p[0].puerta.abierta);
+	}
 }
