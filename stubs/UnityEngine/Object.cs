@@ -159,7 +159,7 @@ namespace UnityEngine
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c)).ToArray(); }
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return (T[])(object)GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
 		{
 			List<Component> res = new List<Component>();

@@ -21,7 +21,6 @@ namespace UnityEngine
 		public static void SetAxis(string axisName, float value) { ejes[axisName] = value; }
 		public static void SetMouseButton(int button, bool held) { botones[button] = held; }
 		internal static void reset() { ejes.Clear(); Array.Clear(botones); }
-		internal static void endFrame() { }
 	}
 
 	public class TextAsset : Object
