@@ -247,5 +247,8 @@ public class PuertasTests
 		Cerca(new Vector3(0, 1.05f, 1.2f + 0.612f), p.espacioLibreTrasero.transform.position);
 		Assert.True(p.espacioLibreFrontal.checkObstaculos);
 		Assert.Equal(Entidad.ACCESIBILIDAD.Total, p.checkAccesibilidad());
+		// Away from the origin the spaces keep their 1.20 m.
+		p.transform.position = new Vector3(5, 0, 0);
+		Assert.Equal(Entidad.ACCESIBILIDAD.Total, p.checkAccesibilidad());
 	}
 }

@@ -32,14 +32,13 @@ namespace UnityEngine
 			return m;
 		}
 
-		// The world box of a local box under a transform.
+		// The world box of a local box under a transform: the centre carried over, the extents through the absolute rotation and scale.
 		internal static Bounds toWorld(Bounds local, Transform t)
 		{
-			Vector3 min = local.min, max = local.max;
-			Bounds b = new Bounds(t.TransformPoint(min), Vector3.zero);
-			for (int i = 0; i < 8; i++)
-				b.Encapsulate(t.TransformPoint(new Vector3((i & 1) == 0 ? min.x : max.x, (i & 2) == 0 ? min.y : max.y, (i & 4) == 0 ? min.z : max.z)));
-			return b;
+			Vector3 e = local.extents;
+			Vector3 x = t.transformVector(new Vector3(e.x, 0f, 0f)), y = t.transformVector(new Vector3(0f, e.y, 0f)), z = t.transformVector(new Vector3(0f, 0f, e.z));
+			return new Bounds(t.TransformPoint(local.center), 2f * new Vector3(Mathf.Abs(x.x) + Mathf.Abs(y.x) + Mathf.Abs(z.x),
+				Mathf.Abs(x.y) + Mathf.Abs(y.y) + Mathf.Abs(z.y), Mathf.Abs(x.z) + Mathf.Abs(y.z) + Mathf.Abs(z.z)));
 		}
 	}
 

@@ -66,9 +66,10 @@ namespace UnityEngine
 			get
 			{
 				if (_parent == null) return localScale;
-				Vector3 o = TransformPoint(Vector3.zero);
-				return new Vector3(Vector3.Dot(right, TransformPoint(Vector3.right) - o), Vector3.Dot(up, TransformPoint(Vector3.up) - o),
-					Vector3.Dot(forward, TransformPoint(Vector3.forward) - o));
+				// The parent's world scale along each own axis: the exact product when not turned against the parent.
+				Vector3 ps = _parent.lossyScale, a = localRotation * Vector3.right, b = localRotation * Vector3.up, c = localRotation * Vector3.forward;
+				return new Vector3(localScale.x * Vector3.Dot(Vector3.Scale(a, a), ps), localScale.y * Vector3.Dot(Vector3.Scale(b, b), ps),
+					localScale.z * Vector3.Dot(Vector3.Scale(c, c), ps));
 			}
 		}
 
@@ -86,6 +87,11 @@ namespace UnityEngine
 			Vector3 q = _parent == null ? p : _parent.InverseTransformPoint(p);
 			Vector3 d = Quaternion.Inverse(localRotation) * (q - localPosition);
 			return new Vector3(d.x / localScale.x, d.y / localScale.y, d.z / localScale.z);
+		}
+		internal Vector3 transformVector(Vector3 v)
+		{
+			Vector3 q = localRotation * Vector3.Scale(localScale, v);
+			return _parent == null ? q : _parent.transformVector(q);
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
