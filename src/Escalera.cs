@@ -49,7 +49,7 @@ public class Escalera: Entidad {
 			if (!noScroll){
 				scroll = GUIBuilder.BeginScrollView(scroll);
 			}			
-			Vector3 scale = TransformUtil.accumulateScale(this.transform);
+			Vector3 scale = TransformUtil.accumulateScale(mesh.transform);
 			
 			MeshFilter mshFilter = mesh.gameObject.GetComponent<MeshFilter>();
 			// The step count, riser and tread are read from the shared mesh at the accumulated
@@ -193,7 +193,7 @@ public class Escalera: Entidad {
 		MeshRenderer mesh = MeshUtil.getBiggestMesh(this.gameObject);	
 		
 		if (mesh != null){
-			Vector3 scale = TransformUtil.accumulateScale(this.transform);
+			Vector3 scale = TransformUtil.accumulateScale(mesh.transform);
 			
 			MeshFilter mshFilter = mesh.gameObject.GetComponent<MeshFilter>();
 			EscaleraUtil.EscaleraProperties escProp = EscaleraUtil.getProperties(mshFilter.sharedMesh, scale);			

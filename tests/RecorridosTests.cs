@@ -110,6 +110,18 @@ public class RecorridosTests
 		// 13 peldaños superan el máximo
 		e.GetComponent<MeshFilter>().sharedMesh.vertices = Peldanios(13);
 		Assert.Equal(Entidad.ACCESIBILIDAD.Nula, e.checkAccesibilidad());
+
+		// The same flight as a unit mesh on a scaled child of an unscaled entity
+		GameObject g = new GameObject("Escalera2");
+		Malla("Peldanios", Peldanios(10), new Vector3(0, 0.85f, 1.4f), new Vector3(1.2f, 1.7f, 2.8f)).transform.parent = g.transform;
+		Escalera h = g.AddComponent<Escalera>();
+		h.antideslizante = h.franjas = h.bandas = true;
+		h.barandillaIzquierda = e.barandillaIzquierda;
+		h.barandillaDerecha = e.barandillaDerecha;
+		panel = Escena.Panel(h);
+		Assert.Contains("Label [passValue] 17 cm", panel);
+		Assert.Contains("Label [passValue] 28 cm", panel);
+		Assert.Equal(Entidad.ACCESIBILIDAD.Total, h.checkAccesibilidad());
 	}
 
 	[Fact]
