@@ -28,7 +28,7 @@ public class SimpleFollow : MonoBehaviour
 			// The offset is kept fixed in world space, so the follower moves with the player but
 			// does not orbit when the player turns.
 			diffPosition = transform.position - playerTransform.position;
-			diffRotation = transform.rotation * playerTransform.rotation;
+			diffRotation = transform.rotation;
 		}
 	}
 

@@ -111,6 +111,13 @@ public class CamarasTests
 		cInput.SetAxis("VerticalView", 0f);
 		Engine.RunSeconds(5);
 		Cerca(new Vector3(4, 8, 10), cam.transform.position, 0.05f);
+
+		// A follower that starts with the player turned keeps its own rotation.
+		GameObject escolta = new GameObject("Escolta2");
+		escolta.transform.rotation = Quaternion.Euler(40, 30, 0);
+		escolta.AddComponent<SimpleFollow>();
+		Engine.RunFrames(1);
+		Cerca(Quaternion.Euler(40, 30, 0) * Vector3.forward, escolta.transform.forward);
 	}
 
 	[Fact]
