@@ -133,9 +133,9 @@ public static class EntidadUtil
     }
 
     /// <summary>
-    /// Centers the destination on the origin's front point, pulled back by half its size along the
-    /// origin's forward. Scale is per component, so size (1,2,0.1) with forward (0,0,1) pulls back
-    /// (0,0,0.05).
+    /// Centers the destination on the origin's front point, pulled back by half its depth along the
+    /// origin's forward. It takes the origin's rotation, so its depth is its own z: size (1,2,0.1)
+    /// with forward (0,0,1) pulls back (0,0,0.05).
     /// </summary>
     public static void posicionarEntidadDestino(Entidad entidadOrigen, Entidad entidadDestino)
     {
@@ -143,7 +143,7 @@ public static class EntidadUtil
         Vector3 posfinalBueno = MeshUtil.getFront(entidadOrigen.gameObject);
 
         Vector3 halfsizePuerta = MeshUtil.getMeshSize(entidadDestino.gameObject); 
-        halfsizePuerta.Scale(entidadOrigen.transform.forward);
+        halfsizePuerta = entidadOrigen.transform.forward * halfsizePuerta.z;
         posfinalBueno -= halfsizePuerta / 2;
 
         TransformUtil.moveObjectCenter(entidadDestino.transform, posfinalBueno);
