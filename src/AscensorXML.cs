@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
 
@@ -69,13 +70,11 @@ public class AscensorXML
             {
                 if (item.Name == "AnchoMin")
                 {
-                    // float.Parse follows the current culture, so a decimal separator that differs
-                    // from it changes or rejects the value.
-                    anchoMin = float.Parse(item.InnerText);
+                    anchoMin = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
                 else if (item.Name == "ProfundidadMin")
                 {
-                    profundidadMin = float.Parse(item.InnerText);
+                    profundidadMin = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
                 else if (item.Name == "Pasamanos")
                 {
@@ -119,15 +118,15 @@ public class AscensorXML
         {
             if (item.Name == "Ancho")
             {
-                result.ancho = float.Parse(item.InnerText);
+                result.ancho = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
             }
             else if (item.Name == "Alto")
             {
-                result.alto = float.Parse(item.InnerText);
+                result.alto = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
             }
             else if (item.Name == "Altura")
             {
-                result.altura = float.Parse(item.InnerText);
+                result.altura = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
             }
 
         }
@@ -144,7 +143,7 @@ public class AscensorXML
 
             if (attribute.Name == "diametro")
             {
-                result = float.Parse(attribute.InnerText);
+                result = float.Parse(attribute.InnerText, CultureInfo.InvariantCulture);
             }
 
         }
@@ -167,7 +166,7 @@ public class AscensorXML
             }
             else if (item.Name == "SeparacionEsquinas")
             {
-                result.separacionEsquinas = float.Parse(item.InnerText);
+                result.separacionEsquinas = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
             }
             else if (item.Name == "Braille")
             {
@@ -179,7 +178,7 @@ public class AscensorXML
             }
             else if (item.Name == "Diametro")
             {
-                result.diametro = float.Parse(item.InnerText);
+                result.diametro = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
             }
             
         }
@@ -193,11 +192,11 @@ public class AscensorXML
 
             if (attribute.Name == "min")
             {
-                result.alturaMin = float.Parse(attribute.InnerText);
+                result.alturaMin = float.Parse(attribute.InnerText, CultureInfo.InvariantCulture);
             }
             else if (attribute.Name == "max")
             {
-                result.alturaMax = float.Parse(attribute.InnerText);
+                result.alturaMax = float.Parse(attribute.InnerText, CultureInfo.InvariantCulture);
             }
 
         }
@@ -215,11 +214,11 @@ public class AscensorXML
             
             if (attribute.Name == "min")
             {
-                pasamanosAlturaMin = float.Parse(attribute.InnerText);
+                pasamanosAlturaMin = float.Parse(attribute.InnerText, CultureInfo.InvariantCulture);
             }
             else if (attribute.Name == "max")
             {
-                pasamanosAlturaMax = float.Parse(attribute.InnerText);
+                pasamanosAlturaMax = float.Parse(attribute.InnerText, CultureInfo.InvariantCulture);
             }
 
         }

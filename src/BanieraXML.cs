@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
 
@@ -42,7 +43,7 @@ public class BanieraXML {
                 // Only the text is parsed, and the last matching element wins.
                 if (item.Name == "BordeSuperior")
                 {
-                    bordeSuperior = float.Parse(item.InnerText);
+                    bordeSuperior = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
             }
         }

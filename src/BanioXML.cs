@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
 
@@ -57,7 +58,7 @@ public class BanioXML {
             // Attribute names are matched with exact case.
             if (attr.Name == "diametroMin")
             {
-                result = float.Parse(attr.InnerText);
+                result = float.Parse(attr.InnerText, CultureInfo.InvariantCulture);
             }
             
         }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
 
@@ -56,7 +57,7 @@ public class DuchaXML {
                 else if (item.Name == "AlturaGrifo")
                 {
                     // The tap height range is inclusive of min and max attributes read as floats
-                    // in the current culture.
+                    // with the invariant culture's decimal point.
                     procesaAlturaGrifo(item);
                 }
                 else if (item.Name == "EspacioLibre")
@@ -77,11 +78,11 @@ public class DuchaXML {
 
             if (attr.Name == "ancho")
             {
-				anchoMin  = float.Parse(attr.InnerText);
+				anchoMin  = float.Parse(attr.InnerText, CultureInfo.InvariantCulture);
             }
             else if (attr.Name == "largo")
             {
-				largoMin = float.Parse(attr.InnerText);
+				largoMin = float.Parse(attr.InnerText, CultureInfo.InvariantCulture);
             }
         }
 	}
@@ -94,11 +95,11 @@ public class DuchaXML {
 
             if (attr.Name == "ancho")
             {
-				anchoMinAsistentes  = float.Parse(attr.InnerText);
+				anchoMinAsistentes  = float.Parse(attr.InnerText, CultureInfo.InvariantCulture);
             }
             else if (attr.Name == "largo")
             {
-				largoMinAsistentes = float.Parse(attr.InnerText);
+				largoMinAsistentes = float.Parse(attr.InnerText, CultureInfo.InvariantCulture);
             }
         }
 	}
@@ -111,11 +112,11 @@ public class DuchaXML {
 
             if (attr.Name == "min")
             {
-				alturaGrifoMin  = float.Parse(attr.InnerText);
+				alturaGrifoMin  = float.Parse(attr.InnerText, CultureInfo.InvariantCulture);
             }
             else if (attr.Name == "max")
             {
-				alturaGrifoMax = float.Parse(attr.InnerText);
+				alturaGrifoMax = float.Parse(attr.InnerText, CultureInfo.InvariantCulture);
             }
         }
 	}
@@ -127,7 +128,7 @@ public class DuchaXML {
 
             if (attribute.Name == "ladoMin")
             {
-                espacioLibreLadoMin = float.Parse(attribute.InnerText);
+                espacioLibreLadoMin = float.Parse(attribute.InnerText, CultureInfo.InvariantCulture);
             }
         }
     }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
 
@@ -64,11 +65,11 @@ public class EntidadXML {
 
             if (attr.Name == "min")
             {
-                alturaUniversalMin  = float.Parse(attr.InnerText);
+                alturaUniversalMin  = float.Parse(attr.InnerText, CultureInfo.InvariantCulture);
             }
             else if (attr.Name == "max")
             {
-                alturaUniversalMax = float.Parse(attr.InnerText);
+                alturaUniversalMax = float.Parse(attr.InnerText, CultureInfo.InvariantCulture);
             }
         }
    }
@@ -86,7 +87,7 @@ public class EntidadXML {
             
             if (attr.Name == "alturaLibre")
             {
-                result = float.Parse(attr.InnerText);
+                result = float.Parse(attr.InnerText, CultureInfo.InvariantCulture);
             }
         }
         return result;

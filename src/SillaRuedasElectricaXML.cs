@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.IO;
 using System.Xml;
+using System.Globalization;
 
 public class SillaRuedasElectricaXML {
 	
@@ -44,11 +45,9 @@ public class SillaRuedasElectricaXML {
 	private void procesaDiametroRuedas(XmlNode node){
 		foreach(XmlNode atributo in node.Attributes){
 			if(atributo.Name == "min"){
-				// float.Parse follows the current culture, so a decimal point can fail or misread
-				// where the comma is the separator.
-				diametroMin = float.Parse(atributo.InnerText);
+				diametroMin = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}else if(atributo.Name == "max"){
-				diametroMax = float.Parse(atributo.InnerText);
+				diametroMax = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -56,9 +55,9 @@ public class SillaRuedasElectricaXML {
 	private void procesaPeso(XmlNode node){
 		foreach(XmlNode atributo in node.Attributes){
 			if(atributo.Name == "min"){
-				pesoMin = float.Parse(atributo.InnerText);
+				pesoMin = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}else if(atributo.Name == "max"){
-				pesoMax = float.Parse(atributo.InnerText);
+				pesoMax = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -66,9 +65,9 @@ public class SillaRuedasElectricaXML {
 	private void procesaAlto(XmlNode node){
 		foreach(XmlNode atributo in node.Attributes){
 			if(atributo.Name == "min"){
-				altoMin = float.Parse(atributo.InnerText);
+				altoMin = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}else if(atributo.Name == "max"){
-				altoMax = float.Parse(atributo.InnerText);
+				altoMax = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -76,9 +75,9 @@ public class SillaRuedasElectricaXML {
 	private void procesaLargo(XmlNode node){
 		foreach(XmlNode atributo in node.Attributes){
 			if(atributo.Name == "min"){
-				largoMin = float.Parse(atributo.InnerText);
+				largoMin = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}else if(atributo.Name == "max"){
-				largoMax = float.Parse(atributo.InnerText);
+				largoMax = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -86,9 +85,9 @@ public class SillaRuedasElectricaXML {
 	private void procesaAncho(XmlNode node){
 		foreach(XmlNode atributo in node.Attributes){
 			if(atributo.Name == "min"){
-				anchoMin = float.Parse(atributo.InnerText);
+				anchoMin = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}else if(atributo.Name == "max"){
-				anchoMax = float.Parse(atributo.InnerText);
+				anchoMax = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.IO;
 using System.Xml;
+using System.Globalization;
 
 public class SillaRuedasXML {
 	
@@ -42,9 +43,9 @@ public class SillaRuedasXML {
 		foreach(XmlNode atributo in node.Attributes){
 			if(atributo.Name == "min"){
 				// Culture-dependent parse. Malformed text throws and stops the rest of the load.
-				diametroMin = float.Parse(atributo.InnerText);
+				diametroMin = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}else if(atributo.Name == "max"){
-				diametroMax = float.Parse(atributo.InnerText);
+				diametroMax = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -52,9 +53,9 @@ public class SillaRuedasXML {
 	private void procesaPeso(XmlNode node){
 		foreach(XmlNode atributo in node.Attributes){
 			if(atributo.Name == "min"){
-				pesoMin = float.Parse(atributo.InnerText);
+				pesoMin = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}else if(atributo.Name == "max"){
-				pesoMax = float.Parse(atributo.InnerText);
+				pesoMax = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -62,9 +63,9 @@ public class SillaRuedasXML {
 	private void procesaAlto(XmlNode node){
 		foreach(XmlNode atributo in node.Attributes){
 			if(atributo.Name == "min"){
-				altoMin = float.Parse(atributo.InnerText);
+				altoMin = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}else if(atributo.Name == "max"){
-				altoMax = float.Parse(atributo.InnerText);
+				altoMax = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -72,9 +73,9 @@ public class SillaRuedasXML {
 	private void procesaLargo(XmlNode node){
 		foreach(XmlNode atributo in node.Attributes){
 			if(atributo.Name == "min"){
-				largoMin = float.Parse(atributo.InnerText);
+				largoMin = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}else if(atributo.Name == "max"){
-				largoMax = float.Parse(atributo.InnerText);
+				largoMax = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -82,9 +83,9 @@ public class SillaRuedasXML {
 	private void procesaAncho(XmlNode node){
 		foreach(XmlNode atributo in node.Attributes){
 			if(atributo.Name == "min"){
-				anchoMin = float.Parse(atributo.InnerText);
+				anchoMin = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}else if(atributo.Name == "max"){
-				anchoMax = float.Parse(atributo.InnerText);
+				anchoMax = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 
 /// <summary>
@@ -171,8 +172,6 @@ public class EscaleraXML
 	
 	public void loadXML ()
 	{
-		// float.Parse and int.Parse use the current culture, so a machine with comma decimals
-		// would read "1.20" differently or fail; the same holds in every loader below.
 		XmlDocument xmlDoc = new XmlDocument ();
 		xmlDoc.Load (new MemoryStream (((TextAsset)Resources.Load (PATH)).bytes));
 		XmlNodeList docNodes = xmlDoc.GetElementsByTagName ("Escaleras");
@@ -180,7 +179,7 @@ public class EscaleraXML
 		foreach (XmlNode node in docNodes) {
 			foreach (XmlNode item in node) {
 				if (item.Name.Equals ("AnchoMin")) {
-					anchoMin = float.Parse (item.InnerText);
+					anchoMin = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				} else if (item.Name.Equals ("Peldanios")) {
 					procesaPeldanios (item);
 				} else if (item.Name.Equals ("AnguloInclinacion")) {
@@ -200,7 +199,7 @@ public class EscaleraXML
 	{
 		foreach (XmlNode attr in item.Attributes) {
 			if (attr.Name.Equals ("anchura")) {
-				barandillasAnchura = float.Parse(attr.InnerText);
+				barandillasAnchura = float.Parse(attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -209,7 +208,7 @@ public class EscaleraXML
 	{
 		foreach (XmlNode attr in obstaculosNode.Attributes) {
 			if (attr.Name.Equals ("alturaLibre")) {
-				alturaLibreObstaculos = float.Parse(attr.InnerText);
+				alturaLibreObstaculos = float.Parse(attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -229,9 +228,9 @@ public class EscaleraXML
 	{
 		foreach (XmlNode attr in anguloInclinacionNode.Attributes) {
 			if (attr.Name.Equals ("min")) {
-				anguloInclinacionMin = float.Parse(attr.InnerText);
+				anguloInclinacionMin = float.Parse(attr.InnerText, CultureInfo.InvariantCulture);
 			} else if (attr.Name.Equals ("max")) {
-				anguloInclinacionMax = float.Parse(attr.InnerText);
+				anguloInclinacionMax = float.Parse(attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -240,7 +239,7 @@ public class EscaleraXML
 	{
 		foreach (XmlNode attr in tabicaNode.Attributes) {
 			if (attr.Name.Equals ("alturaMax")) {
-				tabicaAlturaMax = float.Parse(attr.InnerText);
+				tabicaAlturaMax = float.Parse(attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -265,7 +264,7 @@ public class EspacioLibreXML
 		foreach (XmlNode node in docNodes) {
 			foreach (XmlNode item in node) {
 				if (item.Name.Equals ("Diametro")) {
-					diametro = float.Parse (item.InnerText);
+					diametro = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				}
 			}
 		}
@@ -290,13 +289,13 @@ public class EspejoXML
 		foreach (XmlNode node in docNodes) {
 			foreach (XmlNode item in node) {
 				if (item.Name.Equals ("AnchoMin")) {
-					anchoMin = float.Parse (item.InnerText);
+					anchoMin = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				} else if (item.Name.Equals ("AltoMin")) {
-					altoMin = float.Parse (item.InnerText);
+					altoMin = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				} else if (item.Name.Equals ("AnguloInclinacionMax")) {
-					anguloInclinacionMax = float.Parse (item.InnerText);
+					anguloInclinacionMax = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				} else if (item.Name.Equals ("AlturaMaxBordeInferior")) {
-					alturaMaxBordeInferior = float.Parse (item.InnerText);
+					alturaMaxBordeInferior = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				}
 			}
 		}
@@ -363,9 +362,9 @@ public class InodoroXML
 	{
 		foreach (XmlAttribute attr in item.Attributes) {
 			if (attr.Name.Equals ("min")) {
-				alturaBarraMin = float.Parse (attr.InnerText);
+				alturaBarraMin = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			} else if (attr.Name.Equals ("max")) {
-				alturaBarraMax = float.Parse (attr.InnerText);
+				alturaBarraMax = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -374,9 +373,9 @@ public class InodoroXML
 	{
 		foreach (XmlAttribute attr in item.Attributes) {
 			if (attr.Name.Equals ("min")) {
-				distanciaBarraInodoroMin = float.Parse (attr.InnerText);
+				distanciaBarraInodoroMin = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			} else if (attr.Name.Equals ("max")) {
-				distanciaBarraInodoroMax = float.Parse (attr.InnerText);
+				distanciaBarraInodoroMax = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -385,7 +384,7 @@ public class InodoroXML
 	{
 		foreach (XmlAttribute attr in item.Attributes) {
 			if (attr.Name.Equals ("ladoMin")) {
-				espacioLibreLadoMin = float.Parse (attr.InnerText);
+				espacioLibreLadoMin = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -394,9 +393,9 @@ public class InodoroXML
 	{
 		foreach (XmlAttribute attr in item.Attributes) {
 			if (attr.Name.Equals ("min")) {
-				planoAsientoMin = float.Parse (attr.InnerText);
+				planoAsientoMin = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			} else if (attr.Name.Equals ("max")) {
-				planoAsientoMax = float.Parse (attr.InnerText);
+				planoAsientoMax = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -418,9 +417,9 @@ public class LavaboXML
 		foreach (XmlNode node in docNodes) {
 			foreach (XmlNode item in node) {
 				if (item.Name.Equals ("AlturaLibreInferior")) {
-					alturaLibreInferior = float.Parse (item.InnerText);
+					alturaLibreInferior = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				} else if (item.Name.Equals ("AlturaMaximaSuperior")) {
-					alturaMaximaSuperior = float.Parse (item.InnerText);
+					alturaMaximaSuperior = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				}
 			}
 		}
@@ -442,7 +441,7 @@ public class MesetaXML
 		foreach (XmlNode node in docNodes) {
 			foreach (XmlNode item in node) {
 				if (item.Name.Equals ("ProfundidadMin")) {
-					profundidadMin = float.Parse (item.InnerText);
+					profundidadMin = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				}
 			}
 		}
@@ -483,9 +482,9 @@ public class MobiliarioXML
 	{
 		foreach (XmlAttribute attr in item.Attributes) {
 			if (attr.Name.Equals ("movilidadReducida")) {
-				alturaMaxMR = float.Parse (attr.InnerText);
+				alturaMaxMR = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			} else if (attr.Name.Equals ("tallaBaja")) {
-				alturaMaxTB = float.Parse (attr.InnerText);
+				alturaMaxTB = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -494,9 +493,9 @@ public class MobiliarioXML
 	{
 		foreach (XmlAttribute attr in item.Attributes) {
 			if (attr.Name.Equals ("movilidadReducida")) {
-				alturaMinMR = float.Parse (attr.InnerText);
+				alturaMinMR = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			} else if (attr.Name.Equals ("tallaBaja")) {
-				alturaMinTB = float.Parse (attr.InnerText);
+				alturaMinTB = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -519,9 +518,9 @@ public class PasilloXML
 		foreach (XmlNode node in docNodes) {
 			foreach (XmlNode item in node) {
 				if (item.Name.Equals ("AnchoMin")) {
-					anchoMin = float.Parse (item.InnerText);
+					anchoMin = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				} else if (item.Name.Equals ("LargoMax")) {
-					largoMax = float.Parse (item.InnerText);
+					largoMax = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				} else if (item.Name.Equals ("CambioSentido")) {
 					cambioSentidoDiametroMin = procesaCambioSentido(item);
 				}
@@ -540,7 +539,7 @@ public class PasilloXML
 		XmlAttributeCollection attrs = item.Attributes;
 		foreach (XmlNode attr in attrs) {
 			if (attr.Name.Equals ("diametroMin")) {
-				valor = float.Parse (attr.InnerText);
+				valor = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 		
@@ -568,11 +567,11 @@ public class PuertaXML
 		foreach (XmlNode node in docNodes) {
 			foreach (XmlNode item in node) {
 				if (item.Name.Equals ("AnchoMin")) {
-					anchoMin = float.Parse (item.InnerText);
+					anchoMin = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				} else if (item.Name.Equals ("AltoMin")) {
-					altoMin = float.Parse (item.InnerText);
+					altoMin = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				} else if (item.Name.Equals ("AnguloMin")) {
-					anguloMin = float.Parse (item.InnerText);
+					anguloMin = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				} else if (item.Name.Equals ("AlturaPomo")) {
 					procesaAlturaPomo(item);
 				} else if (item.Name.Equals ("EspacioLibre")) {
@@ -587,7 +586,7 @@ public class PuertaXML
 		XmlAttributeCollection attrs = item.Attributes;
 		foreach (XmlNode attr in attrs) {
 			if (attr.Name.Equals ("diametro")) {
-				espacioLibreDiametro = float.Parse (attr.InnerText);
+				espacioLibreDiametro = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -597,9 +596,9 @@ public class PuertaXML
 		XmlAttributeCollection attrs = pomoNode.Attributes;
 		foreach (XmlNode attr in attrs) {
 			if (attr.Name.Equals ("min")) {
-				alturaPomoMin = float.Parse (attr.InnerText);
+				alturaPomoMin = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			} else if (attr.Name.Equals ("max")) {
-				alturaPomoMax = float.Parse (attr.InnerText);
+				alturaPomoMax = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -640,9 +639,9 @@ public class RampaXML
 		foreach (XmlNode node in docNodes) {
 			foreach (XmlNode item in node) {
 				if (item.Name.Equals ("AnchoMin")) {
-					anchoMin = float.Parse (item.InnerText);
+					anchoMin = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				} else if (item.Name.Equals ("LongitudMax")) {
-					longitudMax = float.Parse (item.InnerText);
+					longitudMax = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				} else if (item.Name.Equals ("Pendientes")) {
 					pendientes = procesaPendientes(item);
 				} else if (item.Name.Equals ("Obstaculos")) {
@@ -659,9 +658,9 @@ public class RampaXML
 		XmlAttributeCollection attrs = item.Attributes;
 		foreach (XmlNode attr in attrs) {
 			if (attr.Name.Equals ("pendiente")) {
-				barandillasPendiente = float.Parse (attr.InnerText);
+				barandillasPendiente = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			} else if (attr.Name.Equals ("alturaSalvada")) {
-				barandillasAlturaSalvada = float.Parse (attr.InnerText);
+				barandillasAlturaSalvada = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -691,16 +690,16 @@ public class RampaXML
 		XmlAttributeCollection attrs = pendienteNode.Attributes;
 		foreach (XmlNode attr in attrs) {
 			if (attr.Name.Equals ("min")) {
-				pen.longMin = float.Parse (attr.InnerText);
+				pen.longMin = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			} else if (attr.Name.Equals ("max")) {
-				pen.longMax = float.Parse (attr.InnerText);
+				pen.longMax = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 		
 		// The slope value is the element's own text, while the length range comes from its min and
 		// max attributes; for example <Pendiente min="3" max="6">8</Pendiente> gives longMin 3,
 		// longMax 6, inclinacion 8.
-		pen.inclinacion = float.Parse (pendienteNode.InnerText);
+		pen.inclinacion = float.Parse (pendienteNode.InnerText, CultureInfo.InvariantCulture);
 		
 		return pen;
 	}
@@ -712,7 +711,7 @@ public class RampaXML
 		XmlAttributeCollection attrs = obstaculosNode.Attributes;
 		foreach (XmlNode attr in attrs) {
 			if (attr.Name.Equals ("alturaLibre")) {
-				alturaLibre = float.Parse (attr.InnerText);
+				alturaLibre = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 		
@@ -747,9 +746,9 @@ public class RotuloXML
 		XmlAttributeCollection attrs = item.Attributes;
 		foreach (XmlNode attr in attrs) {
 			if (attr.Name.Equals ("min")) {
-				alturaMin = float.Parse (attr.InnerText);
+				alturaMin = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			} else if (attr.Name.Equals ("max")) {
-				alturaMax = float.Parse (attr.InnerText);
+				alturaMax = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -770,7 +769,7 @@ public class ToalleroXML
 		foreach (XmlNode node in docNodes) {
 			foreach (XmlNode item in node) {
 				if (item.Name.Equals ("AlturaMax")) {
-					alturaMax = float.Parse (item.InnerText);
+					alturaMax = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				}
 			}
 		}
@@ -801,7 +800,7 @@ public class UrinarioXML
 		foreach (XmlNode node in docNodes) {
 			foreach (XmlNode item in node) {
 				if (item.Name.Equals ("AlturaLibreInferiorMaxima")) {
-					alturaLibreInferiorMaxima = float.Parse (item.InnerText);
+					alturaLibreInferiorMaxima = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 				} else if (item.Name.Equals ("EspacioLibre")) {
 					procesaEspacioLibre (item);
 				} else if (item.Name.Equals ("Asidero")) {
@@ -815,11 +814,11 @@ public class UrinarioXML
 	{
 		foreach (XmlNode item in asidero) {
 			if (item.Name.Equals ("AlturaMin")) {
-				asideroAlturaMin = float.Parse (item.InnerText);
+				asideroAlturaMin = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 			} else if (item.Name.Equals ("DistanciaEjeMax")) {
-				asideroDistanciaEjeMax = float.Parse (item.InnerText);
+				asideroDistanciaEjeMax = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 			} else if (item.Name.Equals ("LargoMin")) {
-				asideroLargoMin = float.Parse (item.InnerText);
+				asideroLargoMin = float.Parse (item.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -828,9 +827,9 @@ public class UrinarioXML
 	{
 		foreach (XmlAttribute attr in item.Attributes) {
 			if (attr.Name.Equals ("ancho")) {
-				espacioLibreAncho = float.Parse (attr.InnerText);
+				espacioLibreAncho = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			} else if (attr.Name.Equals ("largo")) {
-				espacioLibreLargo = float.Parse (attr.InnerText);
+				espacioLibreLargo = float.Parse (attr.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 	}

@@ -1,15 +1,20 @@
 // Issue 2: the rule files, the user and entity catalogues and the preferences, read through the
 // project's own loaders and static classes.
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class ConfiguracionTests
 {
-	// Job 1: every loader reads its file; one value from each.
+	// Job 1: every loader reads its file; one value from each, also where the machine's decimal
+	// separator is the comma.
 	[Fact]
 	public void CadaCargadorLeeSuFicheroDeNormativa()
 	{
+		CultureInfo cultura = CultureInfo.CurrentCulture, coma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		coma.NumberFormat.NumberDecimalSeparator = ","; coma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = coma;
 		EntidadXML general = new EntidadXML(); general.loadXML();
 		SillaRuedasXML silla = new SillaRuedasXML(); silla.loadXML();
 		SillaRuedasElectricaXML electrica = new SillaRuedasElectricaXML(); electrica.loadXML();
@@ -53,6 +58,7 @@ public class ConfiguracionTests
 		Assert.Equal(0.85f, lavabo.alturaMaximaSuperior, 3);
 		Assert.Equal(1.20f, toallero.alturaMax, 3);
 		Assert.Equal(0.70f, urinario.asideroLargoMin, 3);
+		CultureInfo.CurrentCulture = cultura;
 	}
 
 	// Job 2: profiles and users from the users catalogue.
