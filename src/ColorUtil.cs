@@ -12,7 +12,7 @@ public static class ColorUtil
 	{
 		if (objeto!=null) 
 		{
-			if (objeto.renderer != null) 
+			if (objeto.renderer != null && objeto.renderer.sharedMaterial != null) 
 			{
 				// Copies the shared material first so other objects sharing the original keep
 				// their scale.

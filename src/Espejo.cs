@@ -137,15 +137,14 @@ public class Espejo : Entidad
 	
 	/// <summary>
 	/// The result is the angle between world up and the mirror's up, from 0 to 180, with its sign
-	/// taken from the Z component of the cross product. A tilt only about the Z axis, for example
-	/// 10° one way, gives -10 or +10; a tilt only about X gives a zero Z component and stays
-	/// positive.
+	/// taken from the cross product along the mirror's own X axis, the one it leans about as it
+	/// stands in its XY plane: leaning 10° one way or the other gives +10 or -10.
 	/// </summary>
 	private float calculaAngulo() {
 		// Calcula el ángulo de inclinación del espejo
 		float angulo = Vector3.Angle (Vector3.up, transform.up);
-		// Si el eje Z del producto vectorial es negativo, el ángulo es negativo
-		if (Vector3.Cross (Vector3.up, transform.up).z < 0) {
+		// Si el producto vectorial sobre el eje X del espejo es negativo, el ángulo es negativo
+		if (Vector3.Dot (Vector3.Cross (Vector3.up, transform.up), transform.right) < 0) {
 			angulo = -angulo;
 		}
 		return angulo;

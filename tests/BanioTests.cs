@@ -218,14 +218,14 @@ public class BanioTests
 		Assert.Contains(Campo("Altura del borde inferior:", "85", true), txt);
 		g.transform.position = new Vector3(0, 1.45f, 0);          // edge 0.95 m
 		Assert.Equal(Nula, e.checkAccesibilidad());
-		g.transform.rotation = Quaternion.Euler(0, 0, 8);         // tilted out: edge not checked
+		g.transform.rotation = Quaternion.Euler(8, 0, 0);         // tilted out: edge not checked
 		Assert.Equal(Total, e.checkAccesibilidad());
 		Assert.DoesNotContain("borde inferior", Abrir(e));
-		g.transform.rotation = Quaternion.Euler(0, 0, -8);
+		g.transform.rotation = Quaternion.Euler(-8, 0, 0);
 		Assert.Equal(Nula, e.checkAccesibilidad());
 		Perfil(P.TallaBaja);
 		Assert.Equal(Total, e.checkAccesibilidad());
-		g.transform.rotation = Quaternion.Euler(0, 0, 12);
+		g.transform.rotation = Quaternion.Euler(12, 0, 0);
 		Assert.Equal(Nula, e.checkAccesibilidad());
 		g.transform.rotation = Quaternion.identity;
 		g.transform.localScale = new Vector3(0.4f, 1f, 0.02f);
