@@ -52,10 +52,10 @@ public static class PhysicsUtil {
 	
 	#region Obstáculos y zonas
 	/// <summary>
-	/// Covers the global bounds with rows of spheres whose radius is the smallest extent. Rows step
-	/// along y, or along the shorter horizontal axis when y is smallest. With extents (1,2,3),
-	/// radius is 1 and rows sit at y offsets -1, 0 and 1. Each row has spheres at z offsets 2, 1,
-	/// 0, -1 and -2.
+	/// Covers the global bounds with rows of spheres whose radius is the smallest extent that is not
+	/// zero. Rows step along y, or along the shorter horizontal axis when y is smallest (or flat).
+	/// With extents (1,2,3), radius is 1 and rows sit at y offsets -1, 0 and 1. Each row has spheres
+	/// at z offsets 2, 1, 0, -1 and -2.
 	/// </summary>
 	public static Collider[] getObstaculosEditorOverlap(GameObject gameObject) {
 		Collider[] colliders = null;
@@ -71,6 +71,11 @@ public static class PhysicsUtil {
 		if(radius > boundsMesh.extents.y){
 			radius = boundsMesh.extents.y;
 			minY = true;
+		}
+		// A flat side, as a plane's, gives no radius to step by: the smallest extent that is not
+		// zero is taken instead.
+		foreach(float extent in new float[] {boundsMesh.extents.x, boundsMesh.extents.y, boundsMesh.extents.z}) {
+			if(extent > 0f && (radius == 0f || extent < radius)) radius = extent;
 		}
 		int i = 0;
 		Collider[] aux;
@@ -210,7 +215,7 @@ public static class PhysicsUtil {
 				if(aux != null) listado.AddRange(aux);
 				i++;
 			}
-		} while(recorrerAlto);
+		} while(recorrerAlto && radius > 0f);
 		desplY = boundsMesh.extents.y - radius;
 		aux = getObstaculosEditorSphereCast(gameObject, desplY);
 		if(aux != null) listado.AddRange(aux);
@@ -239,15 +244,15 @@ public static class PhysicsUtil {
 		if(recorrerLargo) {
 			start = new Vector3(boundsMesh.center.x, boundsMesh.center.y + desplY, boundsMesh.center.z + boundsMesh.extents.z - radius);
 			end = new Vector3(boundsMesh.center.x, boundsMesh.center.y + desplY, boundsMesh.center.z - boundsMesh.extents.z + radius);
-			direction1 = -1f * gameObject.transform.forward;
-			direction2 = gameObject.transform.forward;
+			direction1 = -1f * Vector3.forward;
+			direction2 = Vector3.forward;
 			distance = (boundsMesh.size.z - (radius*2));
 		}
 		else {
 			start = new Vector3(boundsMesh.center.x - boundsMesh.extents.x + radius, boundsMesh.center.y + desplY, boundsMesh.center.z);
 			end = new Vector3(boundsMesh.center.x + boundsMesh.extents.x - radius, boundsMesh.center.y + desplY, boundsMesh.center.z);
-			direction1 = gameObject.transform.right;
-			direction2 = -1f * gameObject.transform.right;
+			direction1 = Vector3.right;
+			direction2 = -1f * Vector3.right;
 			distance = (boundsMesh.size.x - (radius*2));
 		}
 		// A footprint exactly twice the radius long gives distance 0. For example, size 2 with

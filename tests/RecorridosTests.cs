@@ -226,5 +226,12 @@ public class RecorridosTests
 		Assert.Contains("Obstáculos detectados", panel);
 		Assert.DoesNotContain("Usuario", panel);
 		Assert.DoesNotContain("Giro", panel);
+
+		// Un espacio plano se recorre igual, sin quedarse sin avanzar
+		caja.transform.localScale = new Vector3(0.8f, 0f, 0.6f);
+		caja.transform.position = new Vector3(0, 0.4f, 0);
+		System.Threading.Tasks.Task<Entidad.ACCESIBILIDAD> plano = System.Threading.Tasks.Task.Run(f.checkAccesibilidad);
+		Assert.True(plano.Wait(5000));
+		Assert.Equal(Entidad.ACCESIBILIDAD.Nula, plano.Result);
 	}
 }
