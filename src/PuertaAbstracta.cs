@@ -345,8 +345,11 @@ public abstract class PuertaAbstracta : Entidad, EntidadAccionable {
 			}
 		}
 		
-		// Unlike the window, this assumes a leaf mesh exists.
-		MeshRenderer meshrend = MeshUtil.getBiggestMesh(hoja);
+		// As in the window, a door with no leaf mesh has nothing to measure, so it rates Nula.
+		MeshRenderer meshrend = hoja != null ? MeshUtil.getBiggestMesh(hoja) : null;
+		if(meshrend == null) {
+			return ACCESIBILIDAD.Nula;
+		}
 		Vector3 size = MeshUtil.getMeshSize(meshrend.gameObject);
 		float valor = size.x;
 		if(valor < xml.anchoMin) {

@@ -35,7 +35,11 @@ public class PuertaAutomatica : PuertaAbstracta {
 			}
 		}
 		
-		MeshRenderer meshrend = MeshUtil.getBiggestMesh(hoja);
+		// A door just added, with no leaf mesh yet, has nothing to measure or move.
+		MeshRenderer meshrend = hoja != null ? MeshUtil.getBiggestMesh(hoja) : null;
+		if(meshrend == null) {
+			return;
+		}
 		Vector3 size = MeshUtil.getMeshSize(meshrend.gameObject);
 		anchoHoja = size.x;
 		

@@ -22,9 +22,9 @@ public class PuertaCorredera : PuertaAbstracta {
 	public bool invertirSentido;
 	
 	public override void Start() {
-		// Skipped for a door already open, so the stored closed position and travel are not taken
-		// from the open position.
-		if(!abierta) {
+		// Taken at the first Start, where a door placed open stands a full travel from its closed
+		// position; a later Start while open is skipped, so the open pose is not taken as closed.
+		if(thisTransform == null || !abierta) {
 			base.Start();
 			MeshRenderer mesh = getBiggestMesh();
 			Vector3 size = MeshUtil.getMeshSize(mesh.gameObject);
@@ -33,6 +33,9 @@ public class PuertaCorredera : PuertaAbstracta {
 			// Travel is a percentage of the leaf width; a 0.9 leaf at 80 travels 0.72.
 			anchoHoja = ((anchoHoja * cantidadApertura) / 100f);
 			hojaOriginalPos = thisTransform.localPosition;
+			if(abierta) {
+				hojaOriginalPos.x -= anchoHoja * (invertirSentido ? -1 : 1);
+			}
 		}
 	}
 	

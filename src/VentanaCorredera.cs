@@ -25,9 +25,10 @@ public class VentanaCorredera : VentanaAbstracta
 
     public override void Start()
     {
-        // Measurement and the original position are taken only while closed, so the stop points
-        // are computed from the closed pose.
-        if (!abierta)
+        // Measurement and the original position are taken at the first Start, where the leaf
+        // still stands closed even if an action came first, and never again while open, so the
+        // stop points are computed from the closed pose.
+        if (hojaTrans == null || !abierta)
         {
             base.Start();
             if (hoja == null)

@@ -25,7 +25,8 @@ public class VentanaGuillotina : VentanaAbstracta
 
     public override void Start()
     {
-        if (!abierta)
+        // As the sliding window: set up at the first Start, from the leaf's closed pose.
+        if (hojaTrans == null || !abierta)
         {
             base.Start();
             if (hoja == null)

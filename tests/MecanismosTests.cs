@@ -55,6 +55,13 @@ public class MecanismosTests
 			Accion(1f);
 			Cerca(cerrada, hoja.transform.localPosition);
 			Assert.Contains("Label [label] Conviene que las ventanas no sean pesadas", Escena.Panel(v));
+
+			// Acted on before its first frame, it opens all the same.
+			GameObject otra = Escena.Caja("Otra", new Vector3(3, 1.2f, 1f), new Vector3(1.0f, 0.8f, 0.05f));
+			VentanaAbstracta w = guillotina ? (VentanaAbstracta)otra.AddComponent<VentanaGuillotina>() : otra.AddComponent<VentanaCorredera>();
+			w.ejecutarAccion();
+			Engine.RunSeconds(1.5f);
+			Cerca(new Vector3(3, 1.2f, 1f) + abierta * 2, otra.transform.position);
 		}
 	}
 

@@ -110,6 +110,13 @@ public class PuertasTests
 		p.cantidadApertura = 100;
 		Assert.Equal(Entidad.ACCESIBILIDAD.Parcial, p.checkAccesibilidad());
 		Assert.Contains("Label [semiPass] Se debe dejar una distancia de apertura", Escena.Panel(p));
+
+		// Placed already open, it slides closed from where it stands.
+		p = Puerta<PuertaCorredera>(out hoja, false, c => { c.abierta = true; c.hoja.transform.position = new Vector3(0.9f, 1.05f, 1.2f); });
+		p.ejecutarAccion();
+		Engine.RunSeconds(1.2f);
+		Assert.False(p.abierta);
+		Cerca(new Vector3(0, 1.05f, 1.2f), hoja.transform.position);
 	}
 
 	[Fact]
@@ -141,6 +148,10 @@ public class PuertasTests
 		Engine.RunSeconds(1.5f);
 		Assert.False(p.abierta);
 		Assert.InRange(hoja.transform.position.x, -0.03f, 0.03f);
+
+		// Just added, with no leaf yet, it starts all the same.
+		new GameObject("Nueva").AddComponent<PuertaAutomatica>();
+		Engine.RunFrames(1);
 	}
 
 	[Fact]
@@ -225,6 +236,9 @@ public class PuertasTests
 		Valora(p, Entidad.ACCESIBILIDAD.Nula, "Label [noPass] Ancho");
 		hoja.transform.localScale = new Vector3(0.9f, 1.9f, 0.05f);
 		Valora(p, Entidad.ACCESIBILIDAD.Nula, "Label [noPass] Alto\n");
+
+		// A door with no leaf mesh has nothing to measure.
+		Assert.Equal(Entidad.ACCESIBILIDAD.Nula, new GameObject("Sin hoja").AddComponent<Puerta>().checkAccesibilidad());
 	}
 
 	[Fact]
