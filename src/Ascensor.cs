@@ -261,6 +261,12 @@ public class Ascensor : Entidad, EntidadAccionable {
         {
             playSonidoCabina(bajando);
         }
+        // A lift on another floor that was moving the same cabin lets it go, so the two never
+        // pull it both ways.
+        foreach (Ascensor a in FindObjectsOfType(typeof(Ascensor)))
+        {
+            if (a != this && a.cabina == cabina) a.moviendoCabina = false;
+        }
         // Set last, after the clip starts, so the move and the travel sound begin together.
         moviendoCabina = true;
     }
@@ -999,6 +1005,11 @@ public class Ascensor : Entidad, EntidadAccionable {
                     {
                         return false;
                     }
+                }
+                else
+                {
+                    // A cabin with no mesh to measure is not counted as accessible.
+                    return false;
                 }
             }
             else

@@ -24,7 +24,7 @@ public abstract class Entidad : MonoBehaviour {
 
 	public static Color COLOR_PASS = Color.green;
 	public static Color COLOR_NO_PASS = Color.red;
-	public static Color COLOR_SEMI_PASS = new Color( 255, 130, 0, 255 );
+	public static Color COLOR_SEMI_PASS = new Color( 1f, 130 / 255f, 0f, 1f );
 
 
 	public static bool resaltarAccesibilidad = false;

@@ -165,9 +165,8 @@ public class Urinario : Entidad
                 cBarra = this.transform.InverseTransformPoint(cBarra);
 
                 float distanciaEje = Mathf.Abs(cUrinario.x - cBarra.x);
-                // Uses a strict less-than here, while checkBarra only fails above the maximum, so
-                // a bar exactly at the maximum shows as failing but passes the check.
-                GUIBuilder.createAccesField("Distancia al Eje del Urinario:", distanciaEje, (distanciaEje < xml.asideroDistanciaEjeMax), ventanaSize.width);
+                // As in checkBarra, a bar exactly at the maximum passes.
+                GUIBuilder.createAccesField("Distancia al Eje del Urinario:", distanciaEje, (distanciaEje <= xml.asideroDistanciaEjeMax), ventanaSize.width);
                 GUIBuilder.createInfoField("(Distancia Máxima " + MetricsUtil.getUnit(xml.asideroDistanciaEjeMax) + ")", ventanaSize.width);
             }
 
