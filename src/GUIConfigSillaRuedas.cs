@@ -173,5 +173,6 @@ public class GUIConfigSillaRuedas : MonoBehaviour {
 		}
 
 		GUILayout.BeginHorizontal();
+		GUILayout.EndHorizontal();
 	}
 }

@@ -196,5 +196,6 @@ public class GUIConfigSillaRuedasElectrica : MonoBehaviour {
 		}
 		
 		GUILayout.BeginHorizontal();
+		GUILayout.EndHorizontal();
 	}
 }
