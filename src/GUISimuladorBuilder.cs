@@ -32,6 +32,9 @@ public static class GUISimuladorBuilder{
 	
 	/** <summary>Imagen de 'semiPass' de accesibilidad.</summary>*/
 	private static Texture2D semiPassTexture;
+	
+	/** <summary>Etiqueta y texto del último campo real en el que escribió el usuario.</summary>*/
+	private static string etiquetaFloat, textoFloat;
 
 	/** <summary>Constructor estático que carga las texturas de los elementos de accesibilidad y las skin
 	 * de estilos predeterminadas.</summary>*/
@@ -320,10 +323,16 @@ public static class GUISimuladorBuilder{
 		
 		float result;
 		// float.ToString and float.TryParse both use the current culture, so the text shown and
-		// the text read back agree on the decimal separator.
-		if (!float.TryParse(GUILayout.TextField(value.ToString(),
-		                                     skins.editorSkin.customStyles[8], 
-		                                     skins.defaultLayoutOptions), out result)){
+		// the text read back agree on the decimal separator. The text last typed in this field is
+		// shown again while it still reads as the value, so "1." stays while decimals are typed.
+		string texto = label == etiquetaFloat && float.TryParse(textoFloat, out result) && result == value ?
+		               textoFloat : value.ToString();
+		string tecleado = GUILayout.TextField(texto, skins.editorSkin.customStyles[8], skins.defaultLayoutOptions);
+		if (tecleado != texto) {
+			etiquetaFloat = label;
+			textoFloat = tecleado;
+		}
+		if (!float.TryParse(tecleado, out result)){
 			// When parsing fails, for example a lone "-" or an empty field, the previous value is
 			// kept.
 			result = value;
@@ -664,9 +673,9 @@ public static class GUISimuladorBuilder{
 	 * <param name="numLines">El número de líneas del campo de texto.</param>
 	 */
 	public static UnityEngine.Object createObjectField(UnityEngine.Object objeto, Type tipo, int numLines){
-		// The typed text is not read back. The field only displays the name, and the same object
-		// is returned.
-		GUILayout.TextField(objeto.name, skins.editorSkin.customStyles[8],
+		// The typed text is not read back. The field only displays the name, empty while no object
+		// is assigned, and the same object is returned.
+		GUILayout.TextField(objeto != null ? objeto.name : string.Empty, skins.editorSkin.customStyles[8],
 		                    skins.getLayoutOptionsNumLines(numLines));
 		return objeto;
 	}
