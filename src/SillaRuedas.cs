@@ -227,6 +227,8 @@ public class SillaRuedas : Usuario {
                     ruedaTraseraIzquierda.brakeTorque = 0;
                     ruedaTraseraDerecha.brakeTorque = 0;
                     motorForce = 0;
+                    ruedaTraseraIzquierda.motorTorque = 0;
+                    ruedaTraseraDerecha.motorTorque = 0;
                     if (!girando)
                     {
                         girando = true;
@@ -356,6 +358,8 @@ public class SillaRuedas : Usuario {
             eventoParar();
         }
 
+        ruedaTraseraIzquierda.motorTorque = 0;
+        ruedaTraseraDerecha.motorTorque = 0;
         ruedaTraseraDerecha.brakeTorque = decelerationForce;
         ruedaTraseraIzquierda.brakeTorque = decelerationForce;
     }
@@ -367,9 +371,13 @@ public class SillaRuedas : Usuario {
             eventoRetroceder();
             if (waitForAnimationTurn)
             {   
-                // Uses the turn flag and starts a new coroutine each step while waiting, without
-                // the turnCourutineStart guard.
-                StartCoroutine(waitForAnimationTurnCO());
+                // Uses the turn flag and, as the turns do, starts its coroutine only once while
+                // waiting.
+                if (!turnCourutineStart)
+                {
+                    turnCourutineStart = true;
+                    StartCoroutine(waitForAnimationTurnCO());
+                }
                 return;
             }
         }

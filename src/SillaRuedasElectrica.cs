@@ -217,6 +217,8 @@ public class SillaRuedasElectrica : Usuario {
 			clip = atras_acelerarC;
 			maxRpm = rpmMaxBackward;
 		}
+		ruedaIzquierda.motorTorque = 0;
+		ruedaDerecha.motorTorque = 0;
 		// Near standstill the sound stops and no brake torque is applied. Brake torque from
 		// earlier frames is left on the wheels.
 		if(Mathf.Abs(ruedaDerecha.rpm) < 1){

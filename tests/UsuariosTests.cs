@@ -118,6 +118,7 @@ public class UsuariosTests
 		Engine.RunFrames(3);
 		Assert.Equal(0f, s.ruedaDerecha.sidewaysFriction.stiffness);
 		Assert.Equal(0f, s.ruedaTraseraDerecha.brakeTorque);
+		Assert.Equal(0f, s.ruedaTraseraDerecha.motorTorque);
 		Assert.Equal(300f, s.ruedaDerecha.transform.localEulerAngles.y, 3);
 		Assert.True(s.rigidbody.angularVelocity.y > 0);
 		Assert.True(s.transform.eulerAngles.y > 0);
@@ -156,6 +157,7 @@ public class UsuariosTests
 		Ejes(0, 0);
 		Engine.RunFrames(1);
 		Assert.Equal("RunToStop", anim.playing);
+		Assert.Equal(0f, s.ruedaTraseraDerecha.motorTorque);
 		Assert.Equal(WrapMode.Once, anim["Running_Loop"].wrapMode);
 		Ejes(0, 1);
 		Engine.RunFrames(1);
@@ -222,6 +224,7 @@ public class UsuariosTests
 		Ejes(0, 0);
 		Engine.RunFrames(1);
 		Assert.Equal(500f, s.ruedaDerecha.brakeTorque);
+		Assert.Equal(0f, s.ruedaDerecha.motorTorque);
 		Assert.Equal("atras_acelerar", audio.clip.name);
 		s.ruedaDerecha.rpm = 0;
 		Engine.RunFrames(1);
