@@ -44,7 +44,7 @@ public class HideWalls : MonoBehaviour {
             {
                 foreach (Transform t in hiddenObjects)
                 {
-                    if (t.renderer != null)
+                    if (t != null && t.renderer != null)
                     {
                         t.renderer.enabled = true;
                     }
@@ -98,7 +98,7 @@ public class HideWalls : MonoBehaviour {
                 //miramos si ya no estan en el hashset de las referencias de los objetos a ocultar
                 if (!_hitsTransformSet.Contains(t))
                 {
-                    if (t.renderer != null)
+                    if (t != null && t.renderer != null)
                     {
                         t.renderer.enabled = true;
                     }

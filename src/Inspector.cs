@@ -85,10 +85,10 @@ public class Inspector : MonoBehaviour {
         {
             ((EntidadAccionable)entidadInspeccionada).ejecutarAccion();
         }
-        else if (cInput.GetKeyDown("ComprobarAccesiblidad"))
+        else if (ventanaAccesibilidad != null && cInput.GetKeyDown("ComprobarAccesiblidad"))
         {
-            // With nothing inspected the window is hidden; ventanaAccesibilidad must exist or this
-            // throws when the key is pressed.
+            // With nothing inspected the window is hidden; without a window (no object tagged GUI)
+            // the key does nothing.
             if (entidadInspeccionada == null)
             {
                 ventanaAccesibilidad.mostrarVentanaAccesibilidad(false, null);
