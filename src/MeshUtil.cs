@@ -79,7 +79,8 @@ public static class MeshUtil {
 	 */
 	public static MeshRenderer getBiggestMesh(GameObject objeto, bool permitirFicticia) {
 		// A cache hit returns at once; only non-null results are stored, so an object without any
-		// mesh is searched again on every call.
+		// mesh is searched again on every call. A null object has no mesh and is no cache key.
+		if (objeto == null) return null;
 		if (permitirFicticia) {
 			MeshRenderer meshRenderer;
 			if (cacheBigMeshWithFicticia.TryGetValue(objeto, out meshRenderer)) {

@@ -346,7 +346,7 @@ public abstract class PuertaAbstracta : Entidad, EntidadAccionable {
 		}
 		
 		// As in the window, a door with no leaf mesh has nothing to measure, so it rates Nula.
-		MeshRenderer meshrend = hoja != null ? MeshUtil.getBiggestMesh(hoja) : null;
+		MeshRenderer meshrend = MeshUtil.getBiggestMesh(hoja);
 		if(meshrend == null) {
 			return ACCESIBILIDAD.Nula;
 		}

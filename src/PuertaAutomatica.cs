@@ -36,7 +36,7 @@ public class PuertaAutomatica : PuertaAbstracta {
 		}
 		
 		// A door just added, with no leaf mesh yet, has nothing to measure or move.
-		MeshRenderer meshrend = hoja != null ? MeshUtil.getBiggestMesh(hoja) : null;
+		MeshRenderer meshrend = MeshUtil.getBiggestMesh(hoja);
 		if(meshrend == null) {
 			return;
 		}
