@@ -393,7 +393,7 @@ public class Ascensor : Entidad, EntidadAccionable {
                     MeshRenderer m = ficticia.gameObject.GetComponentInChildren<MeshRenderer>();
                     if (m != null)
                     {
-                        mesh = m as MeshRenderer;
+                        mesh = m;
                     }
                     
                 }
@@ -933,7 +933,7 @@ public class Ascensor : Entidad, EntidadAccionable {
                     MeshRenderer m = ficticia.gameObject.GetComponentInChildren<MeshRenderer>();
                     if (m != null)
                     {
-                        mesh = m as MeshRenderer;
+                        mesh = m;
                     }
 
                 }
