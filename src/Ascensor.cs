@@ -402,7 +402,7 @@ public class Ascensor : Entidad, EntidadAccionable {
                     mesh = MeshUtil.getBiggestMesh(cabina);
                 }
 
-                if (mesh != null && mesh != null)
+                if (mesh != null)
                 {
                     ret = true;
 
@@ -941,7 +941,7 @@ public class Ascensor : Entidad, EntidadAccionable {
                 {
                     mesh = MeshUtil.getBiggestMesh(cabina);
                 }
-                if (mesh != null && mesh != null)
+                if (mesh != null)
                 {
 
                     Vector3 meshSize = MeshUtil.getSize(mesh.gameObject, true);
