@@ -652,7 +652,7 @@ public class Ascensor : Entidad, EntidadAccionable {
     }
 
     //Dibuja la información acerca de las botoneras
-    private void dibujaAccesibilidadBotones(string title, GameObject objetoInterior, GameObject botonera, Boton[] botones, 
+    private void dibujaAccesibilidadBotones(string title, GameObject objetoInferior, GameObject botonera, Boton[] botones, 
         bool botonesCabina, float width)
     {
         if (botonera != null)
@@ -660,8 +660,8 @@ public class Ascensor : Entidad, EntidadAccionable {
 
             float altura = 0.0f;
 
-            // The height is measured from the bottom of the panel to the bottom of objetoInterior.
-            altura = EntidadUtil.calcularAlturaObjeto(botonera, objetoInterior, EntidadUtil.ALTURA_OBJETO.Inferior);
+            // The height is measured from the bottom of the panel to the bottom of objetoInferior.
+            altura = EntidadUtil.calcularAlturaObjeto(botonera, objetoInferior, EntidadUtil.ALTURA_OBJETO.Inferior);
 
 
             GUIBuilder.beginPanel(1);
@@ -669,12 +669,12 @@ public class Ascensor : Entidad, EntidadAccionable {
             if (botonesCabina)
             {
                 showBotoneraCabinaPanel = GUIBuilder.createAccesFoldOutPanel(showBotoneraCabinaPanel, title,
-                    checkAccesibilidadBotones(objetoInterior, botonera, botones), width);
+                    checkAccesibilidadBotones(objetoInferior, botonera, botones), width);
             }
             else
             {
                 showBotoneraExterior = GUIBuilder.createAccesFoldOutPanel(showBotoneraExterior, title,
-                    checkAccesibilidadBotones(objetoInterior, botonera, botones), width);
+                    checkAccesibilidadBotones(objetoInferior, botonera, botones), width);
             }
 
             if ((botonesCabina && showBotoneraCabinaPanel) || (!botonesCabina && showBotoneraExterior))
