@@ -82,48 +82,48 @@ public class Ficticia : Entidad {
 			// Each measured size is the mesh's local bounds times the accumulated scale. For
 			// example, a bounds width of 2 with an accumulated x scale of 1.5 gives 3.
 			Vector3 scaleAccumEditor = TransformUtil.accumulateScale( transform );
-			float width;
+			float datoEntidad;
 
 			if( checkAnchoMin ) {
-				width = meshEntidad.sharedMesh.bounds.size.x * scaleAccumEditor.x;
+				datoEntidad = meshEntidad.sharedMesh.bounds.size.x * scaleAccumEditor.x;
 				// When both minimum and maximum are enabled, this single field checks the whole
 				// range, so the max block below adds only its info line.
-				GUIBuilder.createAccesField( "Ancho", width, width >= anchoMin && ( !checkAnchoMax || width <= anchoMax ), ventanaSize.width  );
+				GUIBuilder.createAccesField( "Ancho", datoEntidad, datoEntidad >= anchoMin && ( !checkAnchoMax || datoEntidad <= anchoMax ), ventanaSize.width  );
 				GUIBuilder.createInfoField( "(Ancho Mínimo " + MetricsUtil.getUnitValue(anchoMin) + " " + MetricsUtil.getUnitName(anchoMin) + ")", ventanaSize.width );
 			}
 			if( checkAnchoMax ) {
 				// The field is drawn here only when the min block has not already drawn it, to
 				// avoid a duplicate row.
 				if( !checkAnchoMin ) {
-					width = meshEntidad.sharedMesh.bounds.size.x * scaleAccumEditor.x;
-					GUIBuilder.createAccesField( "Ancho", width, width <= anchoMax, ventanaSize.width );
+					datoEntidad = meshEntidad.sharedMesh.bounds.size.x * scaleAccumEditor.x;
+					GUIBuilder.createAccesField( "Ancho", datoEntidad, datoEntidad <= anchoMax, ventanaSize.width );
 				}
 				GUIBuilder.createInfoField( "(Ancho Máximo " + MetricsUtil.getUnitValue(anchoMax) + " " + MetricsUtil.getUnitName(anchoMax) + ")", ventanaSize.width );
 			}
 
 			if( checkAltoMin ) {
-				width = meshEntidad.sharedMesh.bounds.size.y * scaleAccumEditor.y;
-				GUIBuilder.createAccesField( "Alto", width, width >= altoMin && ( !checkAltoMax || width <= altoMax ), ventanaSize.width  );
+				datoEntidad = meshEntidad.sharedMesh.bounds.size.y * scaleAccumEditor.y;
+				GUIBuilder.createAccesField( "Alto", datoEntidad, datoEntidad >= altoMin && ( !checkAltoMax || datoEntidad <= altoMax ), ventanaSize.width  );
 				GUIBuilder.createInfoField( "(Alto Mínimo " + MetricsUtil.getUnitValue(altoMin) + " " + MetricsUtil.getUnitName(altoMin) + ")", ventanaSize.width );
 			}
 			if( checkAltoMax ) {
 				if( !checkAltoMin ) {
-					width = meshEntidad.sharedMesh.bounds.size.y * scaleAccumEditor.y;
-					GUIBuilder.createAccesField( "Alto", width, width <= altoMax, ventanaSize.width  );
+					datoEntidad = meshEntidad.sharedMesh.bounds.size.y * scaleAccumEditor.y;
+					GUIBuilder.createAccesField( "Alto", datoEntidad, datoEntidad <= altoMax, ventanaSize.width  );
 				}
 				GUIBuilder.createInfoField( "(Alto Máximo " + MetricsUtil.getUnitValue(altoMax) + " " + MetricsUtil.getUnitName(altoMax) + ")", ventanaSize.width );
 			}
 
 			if( checkProfundidadMin ) {
-				width = meshEntidad.sharedMesh.bounds.size.z * scaleAccumEditor.z;
+				datoEntidad = meshEntidad.sharedMesh.bounds.size.z * scaleAccumEditor.z;
 				// "Largo" is the label shown for depth, measured along z.
-				GUIBuilder.createAccesField( "Largo", width, width >= profundidadMin && ( !checkProfundidadMax || width <= profundidadMax), ventanaSize.width  );
+				GUIBuilder.createAccesField( "Largo", datoEntidad, datoEntidad >= profundidadMin && ( !checkProfundidadMax || datoEntidad <= profundidadMax), ventanaSize.width  );
 				GUIBuilder.createInfoField( "(Largo Mínimo " + MetricsUtil.getUnitValue(profundidadMin) + " " + MetricsUtil.getUnitName(profundidadMin) + ")", ventanaSize.width );
 			}
 			if( checkProfundidadMax ) {
 				if( !checkProfundidadMin ) {
-					width = meshEntidad.sharedMesh.bounds.size.z * scaleAccumEditor.z;
-					GUIBuilder.createAccesField( "Largo", width, width <= profundidadMax, ventanaSize.width  );
+					datoEntidad = meshEntidad.sharedMesh.bounds.size.z * scaleAccumEditor.z;
+					GUIBuilder.createAccesField( "Largo", datoEntidad, datoEntidad <= profundidadMax, ventanaSize.width  );
 				}
 				GUIBuilder.createInfoField( "(Largo Máximo " + MetricsUtil.getUnitValue(profundidadMax) + " " + MetricsUtil.getUnitName(profundidadMax) + ")", ventanaSize.width );
 			}
