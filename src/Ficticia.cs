@@ -29,7 +29,7 @@ public class Ficticia : Entidad {
 
 	public bool checkObstaculos = false;
 
-	private Vector2 scrollPos2;
+	private Vector2 scrollObstaculos;
 
 
 	public override string getNombre() {
@@ -144,7 +144,7 @@ public class Ficticia : Entidad {
 		
 		// Muestra el botón para ver los obstaculos presentes en la entidad fisica
 		if( checkObstaculos ) {
-			scrollPos2 = PhysicsUtil.DibujarObstaculosEditor( this, scrollPos2, ventanaSize.width );
+			scrollObstaculos = PhysicsUtil.DibujarObstaculosEditor( this, scrollObstaculos, ventanaSize.width );
 		}
 	}
 
