@@ -128,8 +128,8 @@ public class PuertaCorredera : PuertaAbstracta {
 	public override ACCESIBILIDAD checkAccesibilidad() {
 		// The gap rule only lowers a Total result to Parcial; any lower result from the base
 		// checks is returned as it is.
-		ACCESIBILIDAD retorno = base.checkAccesibilidad();
-		if(retorno == ACCESIBILIDAD.Total) {
+		ACCESIBILIDAD resultado = base.checkAccesibilidad();
+		if(resultado == ACCESIBILIDAD.Total) {
 			MeshRenderer mesh = getBiggestMesh();
 			Vector3 size = MeshUtil.getMeshSize(mesh.gameObject);
 			float valor = size.x - ((size.x * cantidadApertura) / 100f);
@@ -137,7 +137,7 @@ public class PuertaCorredera : PuertaAbstracta {
 				return ACCESIBILIDAD.Parcial;
 			}
 		} else {
-			return retorno;
+			return resultado;
 		}
 		return ACCESIBILIDAD.Total;
 	}
