@@ -11,7 +11,7 @@ public abstract class VentanaAbstracta : Entidad, EntidadAccionable {
     /// Percentage of the leaf's size that it travels when opened, from CANTIDAD_APERTURA_MIN to
     /// CANTIDAD_APERTURA_MAX.
     /// </summary>
-    public int cantidadApertura = 100;  //Max 100
+    public int cantidadApertura = CANTIDAD_APERTURA_MAX;  //Max 100
     public const int CANTIDAD_APERTURA_MIN = 0;
     public const int CANTIDAD_APERTURA_MAX = 100;
 
