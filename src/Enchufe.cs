@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Socket with a flag for child protection. The flag only counts for the Ninguno and Ninios
+/// Socket with a flag for child protection. The flag only counts for the Universal and Ninios
 /// profiles.
 /// </summary>
 [AddComponentMenu("")]

@@ -106,7 +106,7 @@ public class Escalera: Entidad {
 
 
 			SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
-			// Contrast strips and anti-slip bands are only required for the Ninguno and
+			// Contrast strips and anti-slip bands are only required for the Universal and
 			// VisionReducida profiles.
 			if (perfil == SimuldivUsuarios.PERFILES.Universal || perfil == SimuldivUsuarios.PERFILES.VisionReducida){
 				if (franjas){

@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Xml.Serialization;
 
 /// <summary>
-/// Toilet entity: the seat, flush, grab bar and clear floor space checks apply only to the Generico
+/// Toilet entity: the seat, flush, grab bar and clear floor space checks apply only to the Universal
 /// and MovilidadReducida profiles, except the seat height, which is checked for every profile.
 /// </summary>
 [AddComponentMenu("")]

@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Xml.Serialization;
 
 /// <summary>
-/// Washbasin entity. Knee clearance and the missing pedestal apply only to the Generico and
+/// Washbasin entity. Knee clearance and the missing pedestal apply only to the Universal and
 /// MovilidadReducida profiles; the top height limit applies to every profile.
 /// </summary>
 [AddComponentMenu("")]

@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 
 /// <summary>
 /// Urinal entity. The lower edge and clear space checks apply to every profile; the grab bars are
-/// checked only for Generico and MovilidadReducida.
+/// checked only for Universal and MovilidadReducida.
 /// </summary>
 [AddComponentMenu("")]
 public class Urinario : Entidad
