@@ -41,10 +41,9 @@ public class Baniera : Entidad
 		base.dibujaVentanaAccesibilidad (noScroll, ref scroll, ventanaSize);
 		
 		Vector3 mSize = MeshUtil.getMeshSize(gameObject);
-		// The mesh height on the Y axis is what is compared with the maximum rim height, despite
-		// the variable name.
-		float ancho = mSize.y;
-		GUIBuilder.createAccesField ("Altura Borde Superior:", ancho, ancho <= xml.bordeSuperior, ventanaSize.width);
+		// The mesh height on the Y axis is what is compared with the maximum rim height.
+		float altura = mSize.y;
+		GUIBuilder.createAccesField ("Altura Borde Superior:", altura, altura <= xml.bordeSuperior, ventanaSize.width);
 		GUIBuilder.createInfoField ("(Altura Máxima " + MetricsUtil.getUnitValue(xml.bordeSuperior) + " " + MetricsUtil.getUnitName(xml.bordeSuperior) + ")", ventanaSize.width);
 		
 		SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario ();
@@ -82,10 +81,10 @@ public class Baniera : Entidad
 		base.checkAccesibilidad ();
 		
 		Vector3 mSize = MeshUtil.getMeshSize(gameObject);
-		float ancho = mSize.y;
+		float altura = mSize.y;
 		
 		// A height equal to bordeSuperior passes, matching the <= test used in the window.
-		if (ancho > xml.bordeSuperior) {
+		if (altura > xml.bordeSuperior) {
 			return ACCESIBILIDAD.Nula;
 		}
 		
