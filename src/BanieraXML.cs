@@ -35,8 +35,8 @@ public class BanieraXML {
 
         // A missing resource fails here, before any value is set.
         xmlDoc.Load(new MemoryStream(((TextAsset)Resources.Load(PATH)).bytes));
-        XmlNodeList ducha = xmlDoc.GetElementsByTagName("Baniera");
-        foreach (XmlNode node in ducha)
+        XmlNodeList baniera = xmlDoc.GetElementsByTagName("Baniera");
+        foreach (XmlNode node in baniera)
         {
             foreach (XmlNode item in node.ChildNodes)
             {

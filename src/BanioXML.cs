@@ -32,8 +32,8 @@ public class BanioXML {
         xmlDoc.XmlResolver = null;
 
         xmlDoc.Load(new MemoryStream(((TextAsset)Resources.Load(PATH)).bytes));
-        XmlNodeList ducha = xmlDoc.GetElementsByTagName("Banio");
-        foreach (XmlNode node in ducha)
+        XmlNodeList banio = xmlDoc.GetElementsByTagName("Banio");
+        foreach (XmlNode node in banio)
         {
             foreach (XmlNode item in node.ChildNodes)
             {
