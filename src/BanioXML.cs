@@ -51,8 +51,8 @@ public class BanioXML {
     private float procesaDimensionesInteriores(XmlNode item)
     {
 		float result = 0f;
-        XmlAttributeCollection a = item.Attributes;
-        foreach (XmlNode attr in a)
+        XmlAttributeCollection attrs = item.Attributes;
+        foreach (XmlNode attr in attrs)
         {
 
             // Attribute names are matched with exact case.

@@ -72,8 +72,8 @@ public class DuchaXML {
 
 	private void procesaDimensionesMin(XmlNode item)
 	{
-        XmlAttributeCollection a = item.Attributes;
-        foreach (XmlNode attr in a)
+        XmlAttributeCollection attrs = item.Attributes;
+        foreach (XmlNode attr in attrs)
         {
 
             if (attr.Name == "ancho")
@@ -89,8 +89,8 @@ public class DuchaXML {
 	
 	private void procesaDimensionesMax(XmlNode item)
 	{ 
-		XmlAttributeCollection a = item.Attributes;
-        foreach (XmlNode attr in a)
+		XmlAttributeCollection attrs = item.Attributes;
+        foreach (XmlNode attr in attrs)
         {
 
             if (attr.Name == "ancho")
@@ -106,8 +106,8 @@ public class DuchaXML {
 
 	private void procesaAlturaGrifo(XmlNode item)
 	{ 
-		XmlAttributeCollection a = item.Attributes;
-        foreach (XmlNode attr in a)
+		XmlAttributeCollection attrs = item.Attributes;
+        foreach (XmlNode attr in attrs)
         {
 
             if (attr.Name == "min")

@@ -59,8 +59,8 @@ public class EntidadXML {
 
     private void procesaAlturaUniversal(XmlNode item)
     { 
-        XmlAttributeCollection a = item.Attributes;
-        foreach (XmlNode attr in a)
+        XmlAttributeCollection attrs = item.Attributes;
+        foreach (XmlNode attr in attrs)
         {
 
             if (attr.Name == "min")
@@ -81,8 +81,8 @@ public class EntidadXML {
     private float procesaObstaculos(XmlNode obstaculosNode)
     {
         float result = 0;
-        XmlAttributeCollection a = obstaculosNode.Attributes;
-        foreach (XmlNode attr in a)
+        XmlAttributeCollection attrs = obstaculosNode.Attributes;
+        foreach (XmlNode attr in attrs)
         {
             
             if (attr.Name == "alturaLibre")
