@@ -50,9 +50,7 @@ public class DuchaXML {
                     procesaDimensionesMin(item);
                 }
                 else if(item.Name == "DimensionesMinAsistentes"){
-                    // DimensionesMinAsistentes holds minimums even though the helper that reads it
-                    // is named procesaDimensionesMax.
-                    procesaDimensionesMax(item);
+                    procesaDimensionesMinAsistentes(item);
                 }
                 else if (item.Name == "AlturaGrifo")
                 {
@@ -87,7 +85,7 @@ public class DuchaXML {
         }
 	}
 	
-	private void procesaDimensionesMax(XmlNode item)
+	private void procesaDimensionesMinAsistentes(XmlNode item)
 	{ 
 		XmlAttributeCollection attrs = item.Attributes;
         foreach (XmlNode attr in attrs)
