@@ -111,20 +111,20 @@ public class Cocina : Zona
     }
 
     /// <summary>
-    /// The local is named extintor but tracks the detector. It returns false on an empty list.
+    /// It returns false on an empty list.
     /// </summary>
     private bool tieneDetectorHumos(List<Entidad> entidadesZona)
     {
-        bool extintor = false;
+        bool detector = false;
         foreach (Entidad entidad in entidadesZona)
         {
             if (entidad.GetType().Name == DETECTOR_HUMOS_CLASS_NAME)
             {
-                extintor = true;
+                detector = true;
                 break;
             }
         }
-        return extintor;
+        return detector;
     }
 
     private bool tieneExtintor(List<Entidad> entidadesZona)
