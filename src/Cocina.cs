@@ -24,7 +24,7 @@ public class Cocina : Zona
     private const int ID_ZONA = 4;
 
     private Vector2 scrollEntidades;
-    private bool showRecomentaciones = false;
+    private bool showRecomendaciones = false;
     /// <summary>
     /// Set in the inspector. It is the only input that can make the whole kitchen Nula.
     /// </summary>
@@ -72,8 +72,8 @@ public class Cocina : Zona
         }
         
         GUIBuilder.beginPanel();
-        showRecomentaciones = GUIBuilder.createFoldOutPanel(showRecomentaciones, "Recomendaciones");
-        if (showRecomentaciones)
+        showRecomendaciones = GUIBuilder.createFoldOutPanel(showRecomendaciones, "Recomendaciones");
+        if (showRecomendaciones)
         {
             // Entities are looked up only while the fold-out is open, so a collapsed panel costs
             // no query.
