@@ -82,26 +82,26 @@ public class Escalera: Entidad {
 			
 			
 			// Altura de tabica
-			float alturaMinima = (62f - escProp.anchuraHuella*100)/2/100;
+			float minimo = (62f - escProp.anchuraHuella*100)/2/100;
 			// Riser limits follow 2 × riser + tread between 62 and 64 cm, worked in cm and
 			// returned in metres. For example, a 0.28 m tread gives a riser from 0.17 to 0.18 m.
-			float alturaMaxima2 = (64f - escProp.anchuraHuella*100)/2/100;
-			bool check1 = escProp.alturaTabica >= alturaMinima && escProp.alturaTabica <= alturaMaxima2;
+			float maximo = (64f - escProp.anchuraHuella*100)/2/100;
+			bool check1 = escProp.alturaTabica >= minimo && escProp.alturaTabica <= maximo;
 			GUIBuilder.createAccesField("Altura de Tabica", escProp.alturaTabica, check1, ventanaSize.width);
-			GUIBuilder.createInfoField("(mínimo " + MetricsUtil.getUnitValue(alturaMinima) + " " + MetricsUtil.getUnitName(alturaMinima) + 
-			                           ", máximo " + MetricsUtil.getUnitValue(alturaMaxima2) + " " + MetricsUtil.getUnitName(alturaMaxima2) + ")", 
+			GUIBuilder.createInfoField("(mínimo " + MetricsUtil.getUnitValue(minimo) + " " + MetricsUtil.getUnitName(minimo) + 
+			                           ", máximo " + MetricsUtil.getUnitValue(maximo) + " " + MetricsUtil.getUnitName(maximo) + ")", 
 			                           ventanaSize.width);
 			
 			
 			// Anchura de huella
-			alturaMinima = (62f - 2 * escProp.alturaTabica*100)/100;
+			minimo = (62f - 2 * escProp.alturaTabica*100)/100;
 			// The same rule solved for the tread. For example, a 0.17 m riser gives a tread from
 			// 0.28 to 0.30 m.
-			alturaMaxima2 = (64f - 2 * escProp.alturaTabica*100)/100;
-			check1 = escProp.anchuraHuella >= alturaMinima && escProp.anchuraHuella <= alturaMaxima2;
+			maximo = (64f - 2 * escProp.alturaTabica*100)/100;
+			check1 = escProp.anchuraHuella >= minimo && escProp.anchuraHuella <= maximo;
 			GUIBuilder.createAccesField("Anchura de Huella", escProp.anchuraHuella, check1, ventanaSize.width);
-			GUIBuilder.createInfoField("(mínimo " + MetricsUtil.getUnitValue(alturaMinima) + " " + MetricsUtil.getUnitName(alturaMinima) +
-			                           ", máximo " + MetricsUtil.getUnitValue(alturaMaxima2) + " " + MetricsUtil.getUnitName(alturaMaxima2) + ")", 
+			GUIBuilder.createInfoField("(mínimo " + MetricsUtil.getUnitValue(minimo) + " " + MetricsUtil.getUnitName(minimo) +
+			                           ", máximo " + MetricsUtil.getUnitValue(maximo) + " " + MetricsUtil.getUnitName(maximo) + ")", 
 			                           ventanaSize.width);
 
 
