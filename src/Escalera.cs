@@ -86,8 +86,8 @@ public class Escalera: Entidad {
 			// Riser limits follow 2 × riser + tread between 62 and 64 cm, worked in cm and
 			// returned in metres. For example, a 0.28 m tread gives a riser from 0.17 to 0.18 m.
 			float maximo = (64f - escProp.anchuraHuella*100)/2/100;
-			bool check1 = escProp.alturaTabica >= minimo && escProp.alturaTabica <= maximo;
-			GUIBuilder.createAccesField("Altura de Tabica", escProp.alturaTabica, check1, ventanaSize.width);
+			bool enRango = escProp.alturaTabica >= minimo && escProp.alturaTabica <= maximo;
+			GUIBuilder.createAccesField("Altura de Tabica", escProp.alturaTabica, enRango, ventanaSize.width);
 			GUIBuilder.createInfoField("(mínimo " + MetricsUtil.getUnitValue(minimo) + " " + MetricsUtil.getUnitName(minimo) + 
 			                           ", máximo " + MetricsUtil.getUnitValue(maximo) + " " + MetricsUtil.getUnitName(maximo) + ")", 
 			                           ventanaSize.width);
@@ -98,8 +98,8 @@ public class Escalera: Entidad {
 			// The same rule solved for the tread. For example, a 0.17 m riser gives a tread from
 			// 0.28 to 0.30 m.
 			maximo = (64f - 2 * escProp.alturaTabica*100)/100;
-			check1 = escProp.anchuraHuella >= minimo && escProp.anchuraHuella <= maximo;
-			GUIBuilder.createAccesField("Anchura de Huella", escProp.anchuraHuella, check1, ventanaSize.width);
+			enRango = escProp.anchuraHuella >= minimo && escProp.anchuraHuella <= maximo;
+			GUIBuilder.createAccesField("Anchura de Huella", escProp.anchuraHuella, enRango, ventanaSize.width);
 			GUIBuilder.createInfoField("(mínimo " + MetricsUtil.getUnitValue(minimo) + " " + MetricsUtil.getUnitName(minimo) +
 			                           ", máximo " + MetricsUtil.getUnitValue(maximo) + " " + MetricsUtil.getUnitName(maximo) + ")", 
 			                           ventanaSize.width);
@@ -222,16 +222,16 @@ public class Escalera: Entidad {
 			// Altura de tabica
 			float minimo = (62f - escProp.anchuraHuella*100)/2/100;
 			float maximo = (64f - escProp.anchuraHuella*100)/2/100;
-			bool check1 = escProp.alturaTabica >= minimo && escProp.alturaTabica <= maximo;
-			if (!check1) {
+			bool enRango = escProp.alturaTabica >= minimo && escProp.alturaTabica <= maximo;
+			if (!enRango) {
 				return ACCESIBILIDAD.Nula;
 			}
 
 			// Anchura de huella
 			minimo = (62f - 2 * escProp.alturaTabica*100)/100;
 			maximo = (64f - 2 * escProp.alturaTabica*100)/100;
-			check1 = escProp.anchuraHuella >= minimo && escProp.anchuraHuella <= maximo;
-			if (!check1) {
+			enRango = escProp.anchuraHuella >= minimo && escProp.anchuraHuella <= maximo;
+			if (!enRango) {
 				return ACCESIBILIDAD.Nula;
 			}
 
