@@ -78,15 +78,15 @@ public class Rampa : Entidad
             MeshFilter mf = biggerMesh.gameObject.GetComponent<MeshFilter>();
             float altura = RampaUtil.getHeight(mf.sharedMesh, biggerMesh.transform.lossyScale);
 
-            float anchoMinimo = meshSize.x;
-            float longitudMaxima = meshSize.z;
+            float ancho = meshSize.x;
+            float longitud = meshSize.z;
 
-            float inclinacion = calculaInclinacion(altura, longitudMaxima);
+            float inclinacion = calculaInclinacion(altura, longitud);
 
             // Mostramos las medidas del modelo
-            GUIBuilder.createAccesField("Ancho", anchoMinimo, anchoMinimo >= xml.anchoMin, ventanaSize.width);
+            GUIBuilder.createAccesField("Ancho", ancho, ancho >= xml.anchoMin, ventanaSize.width);
             GUIBuilder.createInfoField("(Ancho Mínimo " + MetricsUtil.getUnitValue(xml.anchoMin) + " " + MetricsUtil.getUnitName(xml.anchoMin) + ")", ventanaSize.width);
-            GUIBuilder.createAccesField("Longitud", longitudMaxima, longitudMaxima <= xml.longitudMax, ventanaSize.width);
+            GUIBuilder.createAccesField("Longitud", longitud, longitud <= xml.longitudMax, ventanaSize.width);
             GUIBuilder.createInfoField("(Longitud Máxima " + MetricsUtil.getUnitValue(xml.longitudMax) + " " + MetricsUtil.getUnitName(xml.longitudMax) + ")", ventanaSize.width);
 
             // Hay que averiguar en qué tramo de pendientes la rampa que tenemos y comparar con la inclinación máxima de dicho tramo.
@@ -94,7 +94,7 @@ public class Rampa : Entidad
             foreach (RampaXML.Pendiente actualPendiente in xml.pendientes)
             {
 
-                if (longitudMaxima > actualPendiente.longMin && longitudMaxima <= actualPendiente.longMax)
+                if (longitud > actualPendiente.longMin && longitud <= actualPendiente.longMax)
                 {
                     p = actualPendiente;
                 }
@@ -183,17 +183,17 @@ public class Rampa : Entidad
             MeshFilter mf = biggerMesh.gameObject.GetComponent<MeshFilter>();
             float altura = RampaUtil.getHeight(mf.sharedMesh, biggerMesh.transform.lossyScale);
 
-            float anchoMinimo = meshSize.x;
-            float longitudMaxima = meshSize.z;
+            float ancho = meshSize.x;
+            float longitud = meshSize.z;
 
-            float inclinacion = calculaInclinacion(altura, longitudMaxima);
+            float inclinacion = calculaInclinacion(altura, longitud);
 
-            if (anchoMinimo < xml.anchoMin)
+            if (ancho < xml.anchoMin)
             {
                 return ACCESIBILIDAD.Nula;
             }
 
-            if (longitudMaxima > xml.longitudMax)
+            if (longitud > xml.longitudMax)
             {
                 return ACCESIBILIDAD.Nula;
             }
@@ -202,7 +202,7 @@ public class Rampa : Entidad
             foreach (RampaXML.Pendiente actualPendiente in xml.pendientes)
             {
 
-                if (longitudMaxima > actualPendiente.longMin && longitudMaxima <= actualPendiente.longMax)
+                if (longitud > actualPendiente.longMin && longitud <= actualPendiente.longMax)
                 {
                     p = actualPendiente;
                 }
