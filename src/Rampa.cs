@@ -90,19 +90,19 @@ public class Rampa : Entidad
             GUIBuilder.createInfoField("(Longitud Máxima " + MetricsUtil.getUnitValue(xml.longitudMax) + " " + MetricsUtil.getUnitName(xml.longitudMax) + ")", ventanaSize.width);
 
             // Hay que averiguar en qué tramo de pendientes la rampa que tenemos y comparar con la inclinación máxima de dicho tramo.
-            RampaXML.Pendiente p = null;
+            RampaXML.Pendiente tramo = null;
             foreach (RampaXML.Pendiente actualPendiente in xml.pendientes)
             {
 
                 if (longitud > actualPendiente.longMin && longitud <= actualPendiente.longMax)
                 {
-                    p = actualPendiente;
+                    tramo = actualPendiente;
                 }
             }
-            if (p != null)
+            if (tramo != null)
             {
-                GUIBuilder.createAccesField("Pendiente", inclinacion, inclinacion <= p.inclinacion, "%", ventanaSize.width);
-                GUIBuilder.createInfoField("(Inclinación Máxima " + p.inclinacion + "%)", ventanaSize.width);
+                GUIBuilder.createAccesField("Pendiente", inclinacion, inclinacion <= tramo.inclinacion, "%", ventanaSize.width);
+                GUIBuilder.createInfoField("(Inclinación Máxima " + tramo.inclinacion + "%)", ventanaSize.width);
             }
 
             SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
@@ -198,17 +198,17 @@ public class Rampa : Entidad
                 return ACCESIBILIDAD.Nula;
             }
 
-            RampaXML.Pendiente p = null;
+            RampaXML.Pendiente tramo = null;
             foreach (RampaXML.Pendiente actualPendiente in xml.pendientes)
             {
 
                 if (longitud > actualPendiente.longMin && longitud <= actualPendiente.longMax)
                 {
-                    p = actualPendiente;
+                    tramo = actualPendiente;
                 }
             }
             
-            if (p != null && inclinacion > p.inclinacion)
+            if (tramo != null && inclinacion > tramo.inclinacion)
             {
                 return ACCESIBILIDAD.Nula;
             }
