@@ -185,10 +185,10 @@ public abstract class Entidad : MonoBehaviour {
 	// Metodo para crear el cubo que resalta la entidad a partir de las medidas de la entidad
 	private GameObject crearCuboResalte() {
 
-		GameObject obj = GameObject.CreatePrimitive( PrimitiveType.Cube );
+		GameObject cubo = GameObject.CreatePrimitive( PrimitiveType.Cube );
 		// The collider is removed so the highlight cube does not block the player or show up in
 		// overlap queries.
-		Destroy( obj.GetComponent<BoxCollider>() );
+		Destroy( cubo.GetComponent<BoxCollider>() );
 
 		// Varia un poco el tamaño para que no se sobrepongan las texturas y se vean correctamente las aristas abarcando toda la geometria
 		Bounds drawBO = MeshUtil.calculateGlobalBounds( gameObject, false );
@@ -196,14 +196,14 @@ public abstract class Entidad : MonoBehaviour {
 		// 3.01 and its faces sit just outside the geometry.
 		drawBO.Expand( new Vector3( 0.01f, 0.01f, 0.01f ) );
 		
-		obj.transform.position = drawBO.center;
-		obj.transform.localScale = drawBO.size;
+		cubo.transform.position = drawBO.center;
+		cubo.transform.localScale = drawBO.size;
 		
-		obj.renderer.material.shader = Shader.Find( "Custom/Additive" );
-		obj.name = "Resalte";
-		obj.tag = "GeometriaResalte";
+		cubo.renderer.material.shader = Shader.Find( "Custom/Additive" );
+		cubo.name = "Resalte";
+		cubo.tag = "GeometriaResalte";
 
-		return obj;
+		return cubo;
 	}
 
 
