@@ -138,9 +138,9 @@ public class Banio : Zona  {
     private EspacioLibre getEspacioLibre(List<Entidad> entidadesZona) {
         // Returns the first match only; a second EspacioLibre in the zone is ignored. An empty
         // list gives null.
-        foreach (Entidad obj in entidadesZona) {
-            if(obj.GetType().Name == ESPACIO_LIBRE_CLASS_NAME) {
-                return (EspacioLibre)obj;
+        foreach (Entidad entidad in entidadesZona) {
+            if(entidad.GetType().Name == ESPACIO_LIBRE_CLASS_NAME) {
+                return (EspacioLibre)entidad;
             }
         }
         return null;
