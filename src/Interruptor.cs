@@ -48,7 +48,7 @@ public class Interruptor: Mecanismo, EntidadAccionable {
 		return true;
 	}
 
-	public void setAccionable(bool accionble){
+	public void setAccionable(bool accionable){
 		
 	}
 	
