@@ -32,8 +32,8 @@ public class BanioXML {
         xmlDoc.XmlResolver = null;
 
         xmlDoc.Load(new MemoryStream(((TextAsset)Resources.Load(PATH)).bytes));
-        XmlNodeList ducha = xmlDoc.GetElementsByTagName("Banio");
-        foreach (XmlNode node in ducha)
+        XmlNodeList banio = xmlDoc.GetElementsByTagName("Banio");
+        foreach (XmlNode node in banio)
         {
             foreach (XmlNode item in node.ChildNodes)
             {
@@ -51,8 +51,8 @@ public class BanioXML {
     private float procesaDimensionesInteriores(XmlNode item)
     {
 		float result = 0f;
-        XmlAttributeCollection a = item.Attributes;
-        foreach (XmlNode attr in a)
+        XmlAttributeCollection attrs = item.Attributes;
+        foreach (XmlNode attr in attrs)
         {
 
             // Attribute names are matched with exact case.

@@ -24,7 +24,7 @@ public class Cocina : Zona
     private const int ID_ZONA = 4;
 
     private Vector2 scrollEntidades;
-    private bool showRecomentaciones = false;
+    private bool showRecomendaciones = false;
     /// <summary>
     /// Set in the inspector. It is the only input that can make the whole kitchen Nula.
     /// </summary>
@@ -72,8 +72,8 @@ public class Cocina : Zona
         }
         
         GUIBuilder.beginPanel();
-        showRecomentaciones = GUIBuilder.createFoldOutPanel(showRecomentaciones, "Recomendaciones");
-        if (showRecomentaciones)
+        showRecomendaciones = GUIBuilder.createFoldOutPanel(showRecomendaciones, "Recomendaciones");
+        if (showRecomendaciones)
         {
             // Entities are looked up only while the fold-out is open, so a collapsed panel costs
             // no query.
@@ -111,20 +111,20 @@ public class Cocina : Zona
     }
 
     /// <summary>
-    /// The local is named extintor but tracks the detector. It returns false on an empty list.
+    /// It returns false on an empty list.
     /// </summary>
     private bool tieneDetectorHumos(List<Entidad> entidadesZona)
     {
-        bool extintor = false;
+        bool detector = false;
         foreach (Entidad entidad in entidadesZona)
         {
             if (entidad.GetType().Name == DETECTOR_HUMOS_CLASS_NAME)
             {
-                extintor = true;
+                detector = true;
                 break;
             }
         }
-        return extintor;
+        return detector;
     }
 
     private bool tieneExtintor(List<Entidad> entidadesZona)

@@ -50,9 +50,7 @@ public class DuchaXML {
                     procesaDimensionesMin(item);
                 }
                 else if(item.Name == "DimensionesMinAsistentes"){
-                    // DimensionesMinAsistentes holds minimums even though the helper that reads it
-                    // is named procesaDimensionesMax.
-                    procesaDimensionesMax(item);
+                    procesaDimensionesMinAsistentes(item);
                 }
                 else if (item.Name == "AlturaGrifo")
                 {
@@ -72,8 +70,8 @@ public class DuchaXML {
 
 	private void procesaDimensionesMin(XmlNode item)
 	{
-        XmlAttributeCollection a = item.Attributes;
-        foreach (XmlNode attr in a)
+        XmlAttributeCollection attrs = item.Attributes;
+        foreach (XmlNode attr in attrs)
         {
 
             if (attr.Name == "ancho")
@@ -87,10 +85,10 @@ public class DuchaXML {
         }
 	}
 	
-	private void procesaDimensionesMax(XmlNode item)
+	private void procesaDimensionesMinAsistentes(XmlNode item)
 	{ 
-		XmlAttributeCollection a = item.Attributes;
-        foreach (XmlNode attr in a)
+		XmlAttributeCollection attrs = item.Attributes;
+        foreach (XmlNode attr in attrs)
         {
 
             if (attr.Name == "ancho")
@@ -106,8 +104,8 @@ public class DuchaXML {
 
 	private void procesaAlturaGrifo(XmlNode item)
 	{ 
-		XmlAttributeCollection a = item.Attributes;
-        foreach (XmlNode attr in a)
+		XmlAttributeCollection attrs = item.Attributes;
+        foreach (XmlNode attr in attrs)
         {
 
             if (attr.Name == "min")

@@ -78,31 +78,31 @@ public class Rampa : Entidad
             MeshFilter mf = biggerMesh.gameObject.GetComponent<MeshFilter>();
             float altura = RampaUtil.getHeight(mf.sharedMesh, biggerMesh.transform.lossyScale);
 
-            float anchoMinimo = meshSize.x;
-            float longitudMaxima = meshSize.z;
+            float ancho = meshSize.x;
+            float longitud = meshSize.z;
 
-            float inclinacion = calculaInclinacion(altura, longitudMaxima);
+            float inclinacion = calculaInclinacion(altura, longitud);
 
             // Mostramos las medidas del modelo
-            GUIBuilder.createAccesField("Ancho", anchoMinimo, anchoMinimo >= xml.anchoMin, ventanaSize.width);
+            GUIBuilder.createAccesField("Ancho", ancho, ancho >= xml.anchoMin, ventanaSize.width);
             GUIBuilder.createInfoField("(Ancho Mínimo " + MetricsUtil.getUnitValue(xml.anchoMin) + " " + MetricsUtil.getUnitName(xml.anchoMin) + ")", ventanaSize.width);
-            GUIBuilder.createAccesField("Longitud", longitudMaxima, longitudMaxima <= xml.longitudMax, ventanaSize.width);
+            GUIBuilder.createAccesField("Longitud", longitud, longitud <= xml.longitudMax, ventanaSize.width);
             GUIBuilder.createInfoField("(Longitud Máxima " + MetricsUtil.getUnitValue(xml.longitudMax) + " " + MetricsUtil.getUnitName(xml.longitudMax) + ")", ventanaSize.width);
 
             // Hay que averiguar en qué tramo de pendientes la rampa que tenemos y comparar con la inclinación máxima de dicho tramo.
-            RampaXML.Pendiente p = null;
+            RampaXML.Pendiente tramo = null;
             foreach (RampaXML.Pendiente actualPendiente in xml.pendientes)
             {
 
-                if (longitudMaxima > actualPendiente.longMin && longitudMaxima <= actualPendiente.longMax)
+                if (longitud > actualPendiente.longMin && longitud <= actualPendiente.longMax)
                 {
-                    p = actualPendiente;
+                    tramo = actualPendiente;
                 }
             }
-            if (p != null)
+            if (tramo != null)
             {
-                GUIBuilder.createAccesField("Pendiente", inclinacion, inclinacion <= p.inclinacion, "%", ventanaSize.width);
-                GUIBuilder.createInfoField("(Inclinación Máxima " + p.inclinacion + "%)", ventanaSize.width);
+                GUIBuilder.createAccesField("Pendiente", inclinacion, inclinacion <= tramo.inclinacion, "%", ventanaSize.width);
+                GUIBuilder.createInfoField("(Inclinación Máxima " + tramo.inclinacion + "%)", ventanaSize.width);
             }
 
             SimuldivUsuarios.PERFILES perfil = SimuldivPrefs.getPerfilUsuario();
@@ -183,32 +183,32 @@ public class Rampa : Entidad
             MeshFilter mf = biggerMesh.gameObject.GetComponent<MeshFilter>();
             float altura = RampaUtil.getHeight(mf.sharedMesh, biggerMesh.transform.lossyScale);
 
-            float anchoMinimo = meshSize.x;
-            float longitudMaxima = meshSize.z;
+            float ancho = meshSize.x;
+            float longitud = meshSize.z;
 
-            float inclinacion = calculaInclinacion(altura, longitudMaxima);
+            float inclinacion = calculaInclinacion(altura, longitud);
 
-            if (anchoMinimo < xml.anchoMin)
+            if (ancho < xml.anchoMin)
             {
                 return ACCESIBILIDAD.Nula;
             }
 
-            if (longitudMaxima > xml.longitudMax)
+            if (longitud > xml.longitudMax)
             {
                 return ACCESIBILIDAD.Nula;
             }
 
-            RampaXML.Pendiente p = null;
+            RampaXML.Pendiente tramo = null;
             foreach (RampaXML.Pendiente actualPendiente in xml.pendientes)
             {
 
-                if (longitudMaxima > actualPendiente.longMin && longitudMaxima <= actualPendiente.longMax)
+                if (longitud > actualPendiente.longMin && longitud <= actualPendiente.longMax)
                 {
-                    p = actualPendiente;
+                    tramo = actualPendiente;
                 }
             }
             
-            if (p != null && inclinacion > p.inclinacion)
+            if (tramo != null && inclinacion > tramo.inclinacion)
             {
                 return ACCESIBILIDAD.Nula;
             }
