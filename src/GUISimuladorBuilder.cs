@@ -7,7 +7,7 @@ using UnityEngine;
 public static class GUISimuladorBuilder{
 
 	/** <summary>Ajuste de tamaño para los labels de accesibilidad con un texto e icono.</summary>*/
-	private const float AJUSTE_WIDH_LABELS = -85;
+	private const float AJUSTE_WIDTH_LABELS = -85;
 	
 	/** <summary>Tamaño del espacio entre elementos en la interfaz de usuario.</summary>*/
 	private const float SPACE_SIZE = 10F;
@@ -401,10 +401,10 @@ public static class GUISimuladorBuilder{
 	 * igual al ancho máximo.</param>
 	 */
 	public static void createLabel(GUIContent content, GUIStyle style, float width){
-        // CalcHeight wraps the text at width plus AJUSTE_WIDH_LABELS, so it measures narrower than
+        // CalcHeight wraps the text at width plus AJUSTE_WIDTH_LABELS, so it measures narrower than
         // the width given. For example, a width of 300 wraps at 215; a height of 48 over a
         // lineHeight of 16 then asks for 3 lines.
-        float height = style.CalcHeight(content, width + AJUSTE_WIDH_LABELS);
+        float height = style.CalcHeight(content, width + AJUSTE_WIDTH_LABELS);
 		// The line count is a float quotient, not rounded here, and getLayoutOptionsNumLines turns
 		// it into the label's size options.
 		GUILayout.Label(content, style,
@@ -444,7 +444,7 @@ public static class GUISimuladorBuilder{
         // Same sizing rule as createLabel: wrap at width minus 85 and divide the height by
         // lineHeight. The icon, when present, is part of the measured content, so it affects the
         // line count.
-        float height = style.CalcHeight(content, width + AJUSTE_WIDH_LABELS);
+        float height = style.CalcHeight(content, width + AJUSTE_WIDTH_LABELS);
 		GUILayout.Label(content, style,
 		                skins.getLayoutOptionsNumLines(height/style.lineHeight));
 	}
@@ -483,7 +483,7 @@ public static class GUISimuladorBuilder{
 		GUIStyle style = skins.editorSkin.customStyles[5];
         // Same sizing rule as createLabel: wrap at width minus 85 and divide the height by
         // lineHeight to get the line count.
-        float height = style.CalcHeight(content, width + AJUSTE_WIDH_LABELS);
+        float height = style.CalcHeight(content, width + AJUSTE_WIDTH_LABELS);
 		GUILayout.Label(content, style,
 		                skins.getLayoutOptionsNumLines(height/style.lineHeight));
 	}
@@ -521,7 +521,7 @@ public static class GUISimuladorBuilder{
 		GUIStyle style = skins.editorSkin.customStyles[18];
         // Same sizing rule as createLabel: wrap at width minus 85 and divide the height by
         // lineHeight to get the line count.
-        float height = style.CalcHeight(content, width + AJUSTE_WIDH_LABELS);
+        float height = style.CalcHeight(content, width + AJUSTE_WIDTH_LABELS);
 		GUILayout.Label(content, style,
 		                skins.getLayoutOptionsNumLines(height/style.lineHeight));
 	}		
@@ -587,7 +587,7 @@ public static class GUISimuladorBuilder{
         GUIContent content = new GUIContent(label, accesIcon, valueFieldMsg);
         // Only the first label, with its icon, is sized by line count. The value label that
         // follows uses the default options whatever its length.
-        float height = accesLabelStyle.CalcHeight(content, width + AJUSTE_WIDH_LABELS);
+        float height = accesLabelStyle.CalcHeight(content, width + AJUSTE_WIDTH_LABELS);
 		GUILayout.Label(content, accesLabelStyle,
 		                skins.getLayoutOptionsNumLines(height/accesLabelStyle.lineHeight));
         // The value and unit are joined with one space, so 2.5 with "m" shows as "2.5 m". A null
@@ -608,7 +608,7 @@ public static class GUISimuladorBuilder{
 		GUIStyle style = skins.editorSkin.customStyles[3];
         // The height is measured on a GUIContent, but the label is drawn from the plain string, so
         // both must carry the same text for the line count to match.
-        float height = style.CalcHeight(content, width + AJUSTE_WIDH_LABELS);
+        float height = style.CalcHeight(content, width + AJUSTE_WIDTH_LABELS);
 		GUILayout.Label(label, style,
 		                skins.getLayoutOptionsNumLines(height / style.lineHeight));		
 	}
