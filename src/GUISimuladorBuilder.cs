@@ -454,12 +454,12 @@ public static class GUISimuladorBuilder{
 	 * <summary>Crea un elemento de la interfaz de usuario de tipo 'label' con el estilo para 'no cumple normas'
 	 * y un texto acompañado de un icono de 'no pasa'.</summary>
 	 * <param name="label">El texto del label.</param>
-	 * <param name="witdh">El ancho máximo deseado para el label - si el label excede el ancho máximo,
+	 * <param name="width">El ancho máximo deseado para el label - si el label excede el ancho máximo,
 	 * aumentará el número de lineas del mismo para que el texto entre en líneas a lo sumo
 	 * igual al ancho máximo.</param>
 	 */
-	public static void createNoPassLabel(string label, float witdh){
-		createNoPassLabel(label, witdh, true);
+	public static void createNoPassLabel(string label, float width){
+		createNoPassLabel(label, width, true);
 	}
 
 	/**
