@@ -41,8 +41,8 @@ public class GUIConfigSillaRuedas : MonoBehaviour {
 	/// fails, silla is null and the getters below throw.
 	/// </summary>
 	void Start () {
-		GameObject cursor = GameObject.FindGameObjectWithTag("Player");
-		this.silla = UsuarioUtil.buscaUsuario(cursor) as SillaRuedas;
+		GameObject playerObject = GameObject.FindGameObjectWithTag("Player");
+		this.silla = UsuarioUtil.buscaUsuario(playerObject) as SillaRuedas;
 
 		this.ancho = this.silla.getAncho();
 		this.largo = this.silla.getLargo();

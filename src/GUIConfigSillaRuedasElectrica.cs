@@ -36,9 +36,9 @@ public class GUIConfigSillaRuedasElectrica : MonoBehaviour {
 	/// SillaRuedasElectrica component found on that object.
 	/// </summary>
 	void Start () {
-		GameObject cursor = GameObject.FindGameObjectWithTag("Player");
-		this.silla = UsuarioUtil.buscaUsuario(cursor) as SillaRuedasElectrica;
-		this.silla = cursor.GetComponent<SillaRuedasElectrica>();
+		GameObject playerObject = GameObject.FindGameObjectWithTag("Player");
+		this.silla = UsuarioUtil.buscaUsuario(playerObject) as SillaRuedasElectrica;
+		this.silla = playerObject.GetComponent<SillaRuedasElectrica>();
 		// The person is hidden while this screen is active.
 		this.silla.setMostrarPersona(false);
 		
