@@ -18,9 +18,9 @@ public static class ColorUtil
 				// their scale.
 				Material material = new Material(objeto.renderer.sharedMaterial);
 				
-				foreach (string i in TEXTURES) 
+				foreach (string nombreTextura in TEXTURES) 
 				{
-					material.SetTextureScale(i,textureScale);
+					material.SetTextureScale(nombreTextura,textureScale);
 				}
 				
 				objeto.renderer.sharedMaterial = material;
