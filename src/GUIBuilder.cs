@@ -403,8 +403,7 @@ public static class GUIBuilder
 	/* Empezar el dibujado de un panel */
 	public static void beginPanel () {
 		
-		// Each beginPanel call must be matched by one endPanel in the same OnGUI pass, as the two
-		// screens below do for every block.
+		// Each beginPanel call must be matched by one endPanel in the same OnGUI pass.
 		GUISimuladorBuilder.beginPanel();
 	}
 	public static void beginPassPanel (bool pass)
