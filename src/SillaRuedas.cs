@@ -33,7 +33,7 @@ public class SillaRuedas : Usuario {
     public Transform escalable;
 
 
-    //Eventos para pruebas de animaci처n
+    //Eventos para pruebas de animación
     public delegate void Avanzar();
     public Avanzar eventoAvanzar;
 
