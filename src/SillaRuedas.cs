@@ -54,8 +54,8 @@ public class SillaRuedas : Usuario {
 
     private bool waitForAnimationTurn = true;
     private bool waitForAnimationForward = true;
-    private bool turnCourutineStart = false;
-    private bool forwardCourutineStart = false;
+    private bool turnCoroutineStart = false;
+    private bool forwardCoroutineStart = false;
 
     /// <summary>
     /// Axis dead zone: values under 0.05 in magnitude count as no input.
@@ -266,9 +266,9 @@ public class SillaRuedas : Usuario {
             if (waitForAnimationTurn)
             {
                 
-                if (!turnCourutineStart)
+                if (!turnCoroutineStart)
                 {
-                    turnCourutineStart = true;
+                    turnCoroutineStart = true;
                     StartCoroutine(waitForAnimationTurnCO());
                 }
                 return;
@@ -290,9 +290,9 @@ public class SillaRuedas : Usuario {
             eventoGirarIzquierda();
             if (waitForAnimationTurn)
             {
-                if (!turnCourutineStart)
+                if (!turnCoroutineStart)
                 {
-                    turnCourutineStart = true;
+                    turnCoroutineStart = true;
                     StartCoroutine(waitForAnimationTurnCO());
                 }
                 return;
@@ -311,9 +311,9 @@ public class SillaRuedas : Usuario {
             if (waitForAnimationForward)
             {
 
-                if (!forwardCourutineStart)
+                if (!forwardCoroutineStart)
                 {
-                    forwardCourutineStart = true;
+                    forwardCoroutineStart = true;
                     StartCoroutine(waitForAnimationForwardCO());
                 }
                 return;
@@ -335,14 +335,14 @@ public class SillaRuedas : Usuario {
 
     private IEnumerator waitForAnimationTurnCO() {
         yield return new WaitForSeconds(RETRASO_ACELERACION);
-        turnCourutineStart = false;
+        turnCoroutineStart = false;
         waitForAnimationTurn = false;
     }
 
     private IEnumerator waitForAnimationForwardCO()
     {
         yield return new WaitForSeconds(RETRASO_ACELERACION);
-        forwardCourutineStart = false;
+        forwardCoroutineStart = false;
         waitForAnimationForward = false;
     }
 
@@ -373,9 +373,9 @@ public class SillaRuedas : Usuario {
             {   
                 // Uses the turn flag and, as the turns do, starts its coroutine only once while
                 // waiting.
-                if (!turnCourutineStart)
+                if (!turnCoroutineStart)
                 {
-                    turnCourutineStart = true;
+                    turnCoroutineStart = true;
                     StartCoroutine(waitForAnimationTurnCO());
                 }
                 return;
