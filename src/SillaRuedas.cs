@@ -422,8 +422,8 @@ public class SillaRuedas : Usuario {
     public void setAncho(float ancho) {
         Transform escalableT = escalable.transform;
         Vector3 scale = escalableT.localScale;
-        float anchoAht = getAncho();
-        float valorEscala = (scale.x * ancho) / anchoAht;
+        float anchoActual = getAncho();
+        float valorEscala = (scale.x * ancho) / anchoActual;
         escalableT.localScale = new Vector3(valorEscala, escalableT.localScale.y, escalableT.localScale.z);
     }
 
@@ -434,8 +434,8 @@ public class SillaRuedas : Usuario {
     public void setLargo(float largo) {
         Transform escalableT = escalable.transform;
         Vector3 scale = escalableT.localScale;
-        float largoAht = getLargo();
-        float valorEscala = (scale.z * largo) / largoAht;
+        float largoActual = getLargo();
+        float valorEscala = (scale.z * largo) / largoActual;
         escalableT.localScale = new Vector3(escalableT.localScale.x, escalableT.localScale.y, valorEscala);
 
         // Wheels follow the axle markers, which move with the stretched escalable.
@@ -460,9 +460,9 @@ public class SillaRuedas : Usuario {
 
     public void setDiametroRuedasDelanteras(float diametro) {
         Vector3 scale = ruedaDerecha.transform.localScale;
-        float diametroAht = getDiametroRuedasDelanteras();
+        float diametroActual = getDiametroRuedasDelanteras();
         // Scales y and z together so the wheel stays round; x (thickness) is kept.
-        float valorEscala = (scale.y * diametro)/diametroAht;
+        float valorEscala = (scale.y * diametro)/diametroActual;
         ruedaDerecha.transform.localScale = new Vector3(ruedaDerecha.transform.localScale.x, valorEscala, valorEscala);
         ruedaIzquierda.transform.localScale = new Vector3(ruedaIzquierda.transform.localScale.x, valorEscala, valorEscala);
     }
@@ -474,8 +474,8 @@ public class SillaRuedas : Usuario {
     public void setDiametroRuedasTraseras(float diametro)
     {
         Vector3 scale = ruedaTraseraDerecha.transform.localScale;
-        float diametroAht = getDiametroRuedasTraseras();
-        float valorEscala = (scale.y * diametro) / diametroAht;
+        float diametroActual = getDiametroRuedasTraseras();
+        float valorEscala = (scale.y * diametro) / diametroActual;
         ruedaTraseraDerecha.transform.localScale = new Vector3(ruedaTraseraDerecha.transform.localScale.x, valorEscala, valorEscala);
         ruedaTraseraIzquierda.transform.localScale = new Vector3(ruedaTraseraIzquierda.transform.localScale.x, valorEscala, valorEscala);
     }
