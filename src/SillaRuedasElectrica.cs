@@ -24,7 +24,7 @@ public class SillaRuedasElectrica : Usuario {
 	/// </summary>
 	private const float VELOCIDAD_PLIEGUE = 50f;
 	
-	private const float ANGULO_PLIEGE = 90f; 
+	private const float ANGULO_PLIEGUE = 90f; 
 	
 	//Atributos por defecto
 	
@@ -128,7 +128,7 @@ public class SillaRuedasElectrica : Usuario {
 			
 			// Stops on the first frame past 90 degrees, so the total turn can overshoot by up to
 			// one frame's step. Unfolding repeats the same overshoot in the opposite direction.
-			if(anguloAct > ANGULO_PLIEGE){
+			if(anguloAct > ANGULO_PLIEGUE){
 				changePlegarReposapies = false;
 			}
 		}
