@@ -42,7 +42,7 @@ public class SillaRuedasXML {
 	private void procesaDiametroRuedas(XmlNode node){
 		foreach(XmlNode atributo in node.Attributes){
 			if(atributo.Name == "min"){
-				// Culture-dependent parse. Malformed text throws and stops the rest of the load.
+				// Culture-invariant parse. Malformed text throws and stops the rest of the load.
 				diametroMin = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
 			}else if(atributo.Name == "max"){
 				diametroMax = float.Parse(atributo.InnerText, CultureInfo.InvariantCulture);
