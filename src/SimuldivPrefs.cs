@@ -35,8 +35,8 @@ public static class SimuldivPrefs
 	static bool modoDebug = false;
 	static bool modoDebugDirty = true;
 	
-	static bool restaltarEntidades = false;
-	static bool resltarEntidadesDirty = true;
+	static bool resaltarEntidades = false;
+	static bool resaltarEntidadesDirty = true;
 	
 	static bool inspectorAvanzado = false;
 	static bool inspectorAvanzadoDirty = true;
@@ -165,20 +165,20 @@ public static class SimuldivPrefs
 	//Funciones para resaltar las entidades
 	public static void setResaltarEntidades(bool resaltar)
 	{
-		SimuldivPrefs.resltarEntidadesDirty = true;
+		SimuldivPrefs.resaltarEntidadesDirty = true;
 		int value = resaltar?1:0;
 		PlayerPrefs.SetInt(KEY_RESALTAR_ENTIDADES, value);
 	}
 	
 	public static bool isResaltarEntidades()
 	{
-		if(SimuldivPrefs.resltarEntidadesDirty)
+		if(SimuldivPrefs.resaltarEntidadesDirty)
 		{
-			SimuldivPrefs.resltarEntidadesDirty = false;
+			SimuldivPrefs.resaltarEntidadesDirty = false;
 			int value = PlayerPrefs.GetInt(KEY_RESALTAR_ENTIDADES, 0);
-			SimuldivPrefs.restaltarEntidades = (value==0)?false:true;
+			SimuldivPrefs.resaltarEntidades = (value==0)?false:true;
 		}
-		return SimuldivPrefs.restaltarEntidades;
+		return SimuldivPrefs.resaltarEntidades;
 	}
 	
 }
