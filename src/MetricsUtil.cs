@@ -43,6 +43,6 @@ public static class MetricsUtil {
 	}
 	
 	public static float roundValue(float valor, int decimales){		
-		return (float) System.Math.Round((double) valor, decimales);
+		return (float) System.Math.Round(valor, decimales);
 	}
 }
