@@ -158,9 +158,9 @@ public static class MeshUtil {
 			// e.g. size 2 with scale -0.5 gives 1.
 			ret = mesh.sharedMesh.bounds.size;
 			ret.Scale(mesh.transform.lossyScale);
-			ret.x = (float) System.Math.Round((double) Mathf.Abs(ret.x), 4);
-			ret.y = (float) System.Math.Round((double) Mathf.Abs(ret.y), 4);
-			ret.z = (float) System.Math.Round((double) Mathf.Abs(ret.z), 4);
+			ret.x = (float) System.Math.Round(Mathf.Abs(ret.x), 4);
+			ret.y = (float) System.Math.Round(Mathf.Abs(ret.y), 4);
+			ret.z = (float) System.Math.Round(Mathf.Abs(ret.z), 4);
 		}
 		return ret;
 	}
