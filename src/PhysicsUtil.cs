@@ -136,7 +136,7 @@ public static class PhysicsUtil {
 			foreach(Collider c in auxHash) {
 				// A collider is dropped when its GameObject carries a BoxCollider set as trigger.
 				// This applies whatever type the dropped collider itself is.
-				if((c.GetComponent<BoxCollider>() != null && !((BoxCollider)c.GetComponent<BoxCollider>()).isTrigger) || c.GetComponent<BoxCollider>() == null) {
+				if((c.GetComponent<BoxCollider>() != null && !c.GetComponent<BoxCollider>().isTrigger) || c.GetComponent<BoxCollider>() == null) {
 					// Hits within the scanned object's own hierarchy are left out.
 					if(!EntidadUtil.isChild(c.transform, gameObject.transform)) {
 						colliderList.Add(c);
