@@ -28,7 +28,7 @@ public class LTBezier
 		// Precision 0.1 gives len 10 and 11 samples.
 		len = 1.0f / precision;
 		arcLengths = new float[(int)len + 1];
-		arcLengths[0] = (float)0;
+		arcLengths[0] = 0;
 
 
 		Vector3 ocurrent = this.a;
