@@ -270,7 +270,7 @@ public static class MeshUtil {
 	}
 
 	public static Bounds calculateGlobalBounds(GameObject objeto, bool permitirFicticia) {
-		Bounds localBounds = new Bounds();
+		Bounds globalBounds = new Bounds();
 		bool first = true;
 
 		foreach (Renderer renderer in objeto.GetComponentsInChildren<Renderer>()) {
@@ -279,13 +279,13 @@ public static class MeshUtil {
 				// encapsulated; with no matching renderer that origin box is returned.
 				if (first) {
 					first = false;
-					localBounds = renderer.bounds;
+					globalBounds = renderer.bounds;
 				} else {
-					localBounds.Encapsulate(renderer.bounds);
+					globalBounds.Encapsulate(renderer.bounds);
 				}
 			}
 		}
-		return localBounds;
+		return globalBounds;
 	}
 
 }
