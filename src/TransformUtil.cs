@@ -13,8 +13,8 @@ public static class TransformUtil {
         MeshRenderer render = MeshUtil.getBiggestMesh(objeto.gameObject);
         if(render != null)
         {
-            Vector3 offset = render.bounds.center;
-            Vector3 difCenters = objeto.transform.position - offset;
+            Vector3 meshCenter = render.bounds.center;
+            Vector3 difCenters = objeto.transform.position - meshCenter;
             objeto.transform.position = position + difCenters;
         }
     }
