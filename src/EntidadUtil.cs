@@ -64,23 +64,23 @@ public static class EntidadUtil
     /// </summary>
     public static float calcularAlturaObjeto(GameObject entidadSuperior, GameObject entidadInferior, ALTURA_OBJETO altura)
     {
-        float altura2 = 0;
+        float diferenciaAltura = 0;
         if (entidadSuperior != null && entidadInferior != null)
         {
-            Vector3 topAux, topAux2;
+            Vector3 puntoEntidadSuperior, puntoEntidadInferior;
             switch (altura)
             {
-                case ALTURA_OBJETO.Superior: topAux = MeshUtil.getTop(entidadSuperior); topAux2 = MeshUtil.getTop(entidadInferior);
+                case ALTURA_OBJETO.Superior: puntoEntidadSuperior = MeshUtil.getTop(entidadSuperior); puntoEntidadInferior = MeshUtil.getTop(entidadInferior);
                     break;
-                case ALTURA_OBJETO.Inferior: topAux = MeshUtil.getBottom(entidadSuperior); topAux2 = MeshUtil.getBottom(entidadInferior);
+                case ALTURA_OBJETO.Inferior: puntoEntidadSuperior = MeshUtil.getBottom(entidadSuperior); puntoEntidadInferior = MeshUtil.getBottom(entidadInferior);
                     break;
-                default: topAux = MeshUtil.getCenter(entidadSuperior); topAux2 = MeshUtil.getCenter(entidadInferior);
+                default: puntoEntidadSuperior = MeshUtil.getCenter(entidadSuperior); puntoEntidadInferior = MeshUtil.getCenter(entidadInferior);
                     break;
             }
             
-            altura2 = topAux.y - topAux2.y;
+            diferenciaAltura = puntoEntidadSuperior.y - puntoEntidadInferior.y;
         }
-        return altura2;
+        return diferenciaAltura;
     }
 
     /// <summary>
