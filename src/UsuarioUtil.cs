@@ -5,13 +5,13 @@ public static class UsuarioUtil {
 	/// The nearest Usuario going up toward the root wins. Null when none is found.
 	/// </summary>
 	public static Usuario buscaUsuario(GameObject gameObject) {
-		Usuario s = null;
+		Usuario usuario = null;
 		if(gameObject != null) {
-			s = gameObject.GetComponent<Usuario>();
-			if(s == null && gameObject.transform.parent != null) {
-				s = buscaUsuario(gameObject.transform.parent.gameObject);
+			usuario = gameObject.GetComponent<Usuario>();
+			if(usuario == null && gameObject.transform.parent != null) {
+				usuario = buscaUsuario(gameObject.transform.parent.gameObject);
 			}
 		}
-		return s;
+		return usuario;
 	}
 }
