@@ -158,9 +158,9 @@ public static class MeshUtil {
 			// e.g. size 2 with scale -0.5 gives 1.
 			ret = mesh.sharedMesh.bounds.size;
 			ret.Scale(mesh.transform.lossyScale);
-			ret.x = (float) System.Math.Round((double) Mathf.Abs(ret.x), 4);
-			ret.y = (float) System.Math.Round((double) Mathf.Abs(ret.y), 4);
-			ret.z = (float) System.Math.Round((double) Mathf.Abs(ret.z), 4);
+			ret.x = (float) System.Math.Round(Mathf.Abs(ret.x), 4);
+			ret.y = (float) System.Math.Round(Mathf.Abs(ret.y), 4);
+			ret.z = (float) System.Math.Round(Mathf.Abs(ret.z), 4);
 		}
 		return ret;
 	}
@@ -270,7 +270,7 @@ public static class MeshUtil {
 	}
 
 	public static Bounds calculateGlobalBounds(GameObject objeto, bool permitirFicticia) {
-		Bounds localBounds = new Bounds();
+		Bounds globalBounds = new Bounds();
 		bool first = true;
 
 		foreach (Renderer renderer in objeto.GetComponentsInChildren<Renderer>()) {
@@ -279,13 +279,13 @@ public static class MeshUtil {
 				// encapsulated; with no matching renderer that origin box is returned.
 				if (first) {
 					first = false;
-					localBounds = renderer.bounds;
+					globalBounds = renderer.bounds;
 				} else {
-					localBounds.Encapsulate(renderer.bounds);
+					globalBounds.Encapsulate(renderer.bounds);
 				}
 			}
 		}
-		return localBounds;
+		return globalBounds;
 	}
 
 }

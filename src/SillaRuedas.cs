@@ -33,7 +33,7 @@ public class SillaRuedas : Usuario {
     public Transform escalable;
 
 
-    //Eventos para pruebas de animaci처n
+    //Eventos para pruebas de animación
     public delegate void Avanzar();
     public Avanzar eventoAvanzar;
 
@@ -54,8 +54,8 @@ public class SillaRuedas : Usuario {
 
     private bool waitForAnimationTurn = true;
     private bool waitForAnimationForward = true;
-    private bool turnCourutineStart = false;
-    private bool forwardCourutineStart = false;
+    private bool turnCoroutineStart = false;
+    private bool forwardCoroutineStart = false;
 
     /// <summary>
     /// Axis dead zone: values under 0.05 in magnitude count as no input.
@@ -266,9 +266,9 @@ public class SillaRuedas : Usuario {
             if (waitForAnimationTurn)
             {
                 
-                if (!turnCourutineStart)
+                if (!turnCoroutineStart)
                 {
-                    turnCourutineStart = true;
+                    turnCoroutineStart = true;
                     StartCoroutine(waitForAnimationTurnCO());
                 }
                 return;
@@ -290,9 +290,9 @@ public class SillaRuedas : Usuario {
             eventoGirarIzquierda();
             if (waitForAnimationTurn)
             {
-                if (!turnCourutineStart)
+                if (!turnCoroutineStart)
                 {
-                    turnCourutineStart = true;
+                    turnCoroutineStart = true;
                     StartCoroutine(waitForAnimationTurnCO());
                 }
                 return;
@@ -311,9 +311,9 @@ public class SillaRuedas : Usuario {
             if (waitForAnimationForward)
             {
 
-                if (!forwardCourutineStart)
+                if (!forwardCoroutineStart)
                 {
-                    forwardCourutineStart = true;
+                    forwardCoroutineStart = true;
                     StartCoroutine(waitForAnimationForwardCO());
                 }
                 return;
@@ -335,14 +335,14 @@ public class SillaRuedas : Usuario {
 
     private IEnumerator waitForAnimationTurnCO() {
         yield return new WaitForSeconds(RETRASO_ACELERACION);
-        turnCourutineStart = false;
+        turnCoroutineStart = false;
         waitForAnimationTurn = false;
     }
 
     private IEnumerator waitForAnimationForwardCO()
     {
         yield return new WaitForSeconds(RETRASO_ACELERACION);
-        forwardCourutineStart = false;
+        forwardCoroutineStart = false;
         waitForAnimationForward = false;
     }
 
@@ -373,9 +373,9 @@ public class SillaRuedas : Usuario {
             {   
                 // Uses the turn flag and, as the turns do, starts its coroutine only once while
                 // waiting.
-                if (!turnCourutineStart)
+                if (!turnCoroutineStart)
                 {
-                    turnCourutineStart = true;
+                    turnCoroutineStart = true;
                     StartCoroutine(waitForAnimationTurnCO());
                 }
                 return;
@@ -422,8 +422,8 @@ public class SillaRuedas : Usuario {
     public void setAncho(float ancho) {
         Transform escalableT = escalable.transform;
         Vector3 scale = escalableT.localScale;
-        float anchoAht = getAncho();
-        float valorEscala = (scale.x * ancho) / anchoAht;
+        float anchoActual = getAncho();
+        float valorEscala = (scale.x * ancho) / anchoActual;
         escalableT.localScale = new Vector3(valorEscala, escalableT.localScale.y, escalableT.localScale.z);
     }
 
@@ -434,8 +434,8 @@ public class SillaRuedas : Usuario {
     public void setLargo(float largo) {
         Transform escalableT = escalable.transform;
         Vector3 scale = escalableT.localScale;
-        float largoAht = getLargo();
-        float valorEscala = (scale.z * largo) / largoAht;
+        float largoActual = getLargo();
+        float valorEscala = (scale.z * largo) / largoActual;
         escalableT.localScale = new Vector3(escalableT.localScale.x, escalableT.localScale.y, valorEscala);
 
         // Wheels follow the axle markers, which move with the stretched escalable.
@@ -460,9 +460,9 @@ public class SillaRuedas : Usuario {
 
     public void setDiametroRuedasDelanteras(float diametro) {
         Vector3 scale = ruedaDerecha.transform.localScale;
-        float diametroAht = getDiametroRuedasDelanteras();
+        float diametroActual = getDiametroRuedasDelanteras();
         // Scales y and z together so the wheel stays round; x (thickness) is kept.
-        float valorEscala = (scale.y * diametro)/diametroAht;
+        float valorEscala = (scale.y * diametro)/diametroActual;
         ruedaDerecha.transform.localScale = new Vector3(ruedaDerecha.transform.localScale.x, valorEscala, valorEscala);
         ruedaIzquierda.transform.localScale = new Vector3(ruedaIzquierda.transform.localScale.x, valorEscala, valorEscala);
     }
@@ -474,8 +474,8 @@ public class SillaRuedas : Usuario {
     public void setDiametroRuedasTraseras(float diametro)
     {
         Vector3 scale = ruedaTraseraDerecha.transform.localScale;
-        float diametroAht = getDiametroRuedasTraseras();
-        float valorEscala = (scale.y * diametro) / diametroAht;
+        float diametroActual = getDiametroRuedasTraseras();
+        float valorEscala = (scale.y * diametro) / diametroActual;
         ruedaTraseraDerecha.transform.localScale = new Vector3(ruedaTraseraDerecha.transform.localScale.x, valorEscala, valorEscala);
         ruedaTraseraIzquierda.transform.localScale = new Vector3(ruedaTraseraIzquierda.transform.localScale.x, valorEscala, valorEscala);
     }
