@@ -1161,7 +1161,7 @@ public class Boton : Mecanismo, EntidadAccionable {
     }
 
     //No se puede cambiar la accionabilidad porque es el propio botón el accionable
-	public void setAccionable(bool accionble)
+	public void setAccionable(bool accionable)
     {
     }
 }
