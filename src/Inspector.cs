@@ -45,10 +45,10 @@ public class Inspector : MonoBehaviour {
         // Null when no first-person camera is tagged; the third-person cast is then always used.
         camara = GameObject.FindGameObjectWithTag(CameraManager.getCameraTag(CameraManager.CameraViews.FIRST));
 
-        GameObject GUI = GameObject.FindGameObjectWithTag("GUI");
-        if (GUI != null)
+        GameObject objetoGUI = GameObject.FindGameObjectWithTag("GUI");
+        if (objetoGUI != null)
         {
-            ventanaAccesibilidad = GUI.GetComponent<VentanaAccesibilidadSimulacion>();
+            ventanaAccesibilidad = objetoGUI.GetComponent<VentanaAccesibilidadSimulacion>();
         }
 
         // Runs for the component's whole life at a fixed 0.25 s interval, so the inspected entity
