@@ -102,8 +102,8 @@ public class Inspector : MonoBehaviour {
 
     private void comprobarObstaculosAltura() {
         RaycastHit hit;
-        // Casts against every layer except layer 8.
-        int layerMask = 1 << 8;
+        // Casts against every layer except the player's.
+        int layerMask = 1 << SimuldivLayers.PLAYER;
         layerMask = ~layerMask;
 
         if (Physics.Raycast(posSuelo.position, Vector3.up, out hit, DISTANCIA_ALTURA, layerMask)) {
