@@ -57,8 +57,7 @@ public class PuertaAutomatica : PuertaAbstracta {
 	
 	public override void ejecutarAccion() {
 		base.ejecutarAccion();
-		// After the base call this is only false when a motion was already running and the request
-		// was ignored.
+		// After the base call ejecutandoAccion is always true, so the counter is not reset here.
 		if(!ejecutandoAccion) {
 			accumTrans = 0;
 		}
