@@ -52,7 +52,7 @@ public static class EscaleraUtil {
         
         HashSet<float> tabicas = new HashSet<float>();
         
-        float Last = 0;
+        float ultimaAltura = 0;
         float altura;
         primeraIteracion = true;
 
@@ -62,13 +62,13 @@ public static class EscaleraUtil {
             if (primeraIteracion)
             {
                 primeraIteracion = false;
-                Last = x;
+                ultimaAltura = x;
             }
             else
             {
-                altura = Mathf.Abs(MetricsUtil.roundValue(Last - x));
+                altura = Mathf.Abs(MetricsUtil.roundValue(ultimaAltura - x));
                 if (altura != 0) tabicas.Add(altura);
-                Last = x;
+                ultimaAltura = x;
             }
         }
         
