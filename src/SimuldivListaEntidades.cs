@@ -161,7 +161,7 @@ public static class SimuldivListaEntidades
 	/// <returns>Lista de nombres de los subtipos o null si la entidad no tiene subtipos</returns>
 	public static string[] getSubtipos(string nombreEntidad)
 	{
-		string[] subtiposVin = null;
+		string[] subtipos = null;
 		EntidadesXML.Entidad entidad;
 		// Subtypes are in the name map as well, so their own subtipos are returned if they have
 		// any.
@@ -169,14 +169,14 @@ public static class SimuldivListaEntidades
 		{
 			if(entidad.subtipos != null)
 			{
-				ArrayList listaSubtiposVin = new ArrayList();
+				ArrayList listaSubtipos = new ArrayList();
 				foreach(EntidadesXML.Entidad subtipo in entidad.subtipos)
 				{
-					listaSubtiposVin.Add(subtipo.nombre);
+					listaSubtipos.Add(subtipo.nombre);
 				}
-				subtiposVin = listaSubtiposVin.ToArray(typeof(string)) as string[];
+				subtipos = listaSubtipos.ToArray(typeof(string)) as string[];
 			}
 		}
-		return subtiposVin;
+		return subtipos;
 	}
 }
