@@ -11,13 +11,13 @@ public class SillaRuedasElectrica : Usuario {
 	
 	
 	/// <summary>
-	/// Pitch bounds for the engine loop. MAX_PICH also acts as a factor in the pitch formula.
+	/// Pitch bounds for the engine loop. MAX_PITCH also acts as a factor in the pitch formula.
 	/// </summary>
-	private const float ORIGINAL_PICH = 0.8f;
+	private const float ORIGINAL_PITCH = 0.8f;
 	
-	private const float MAX_PICH = 1.2f;
+	private const float MAX_PITCH = 1.2f;
 	
-	private const float PICH_INCREMENT = 10f;
+	private const float PITCH_INCREMENT = 10f;
 	
 	/// <summary>
 	/// Fold speed in degrees per second, so a 90 degree fold takes about 1.8 s.
@@ -181,15 +181,15 @@ public class SillaRuedasElectrica : Usuario {
 		if(!thisAudioSource.isPlaying){
 			thisAudioSource.clip = acelerarC;
 			thisAudioSource.loop = true;
-			thisAudioSource.pitch = ORIGINAL_PICH;
+			thisAudioSource.pitch = ORIGINAL_PITCH;
 			thisAudioSource.Play();
 		}else if(thisAudioSource.clip == acelerarC){
 			// With deltaTime 0.02 and rpm equal to rpmMaxForward 100, pitch is 0.8 + 0.02 * 10 *
 			// 1.2 = 1.04. Because the rise scales with deltaTime, the pitch reached depends on
 			// frame time.
-			float pitch = ORIGINAL_PICH + (Time.deltaTime * PICH_INCREMENT * (ruedaDerecha.rpm * MAX_PICH) / rpmMaxForward);
-			if(pitch > MAX_PICH){
-				pitch = MAX_PICH;
+			float pitch = ORIGINAL_PITCH + (Time.deltaTime * PITCH_INCREMENT * (ruedaDerecha.rpm * MAX_PITCH) / rpmMaxForward);
+			if(pitch > MAX_PITCH){
+				pitch = MAX_PITCH;
 			}
 			thisAudioSource.pitch = pitch;
 		}
@@ -230,9 +230,9 @@ public class SillaRuedasElectrica : Usuario {
 				thisAudioSource.loop = true;
 				thisAudioSource.Play();
 			}else if(thisAudioSource.clip == clip){
-				float pitch = ORIGINAL_PICH + (Time.deltaTime * PICH_INCREMENT * (Mathf.Abs(ruedaDerecha.rpm) * MAX_PICH) / maxRpm);
-				if(pitch > MAX_PICH){
-					pitch = MAX_PICH;
+				float pitch = ORIGINAL_PITCH + (Time.deltaTime * PITCH_INCREMENT * (Mathf.Abs(ruedaDerecha.rpm) * MAX_PITCH) / maxRpm);
+				if(pitch > MAX_PITCH){
+					pitch = MAX_PITCH;
 				}
 				thisAudioSource.pitch = pitch;
 			}
@@ -246,14 +246,14 @@ public class SillaRuedasElectrica : Usuario {
 		if(!thisAudioSource.isPlaying){
 			thisAudioSource.clip = atras_acelerarC;
 			thisAudioSource.loop = true;
-			thisAudioSource.pitch = ORIGINAL_PICH;
+			thisAudioSource.pitch = ORIGINAL_PITCH;
 			thisAudioSource.Play();
 		}else if(thisAudioSource.clip == atras_acelerarC){
 			// Same pitch curve as forward, scaled to rpmMaxBackward. At 50 rpm and 0.02 s it gives
 			// 1.04.
-			float pitch = ORIGINAL_PICH + (Time.deltaTime * PICH_INCREMENT * (Mathf.Abs(ruedaDerecha.rpm) * MAX_PICH) / rpmMaxBackward);
-			if(pitch > MAX_PICH){
-				pitch = MAX_PICH;
+			float pitch = ORIGINAL_PITCH + (Time.deltaTime * PITCH_INCREMENT * (Mathf.Abs(ruedaDerecha.rpm) * MAX_PITCH) / rpmMaxBackward);
+			if(pitch > MAX_PITCH){
+				pitch = MAX_PITCH;
 			}
 			thisAudioSource.pitch = pitch;
 		}
